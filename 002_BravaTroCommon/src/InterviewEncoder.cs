@@ -223,7 +223,7 @@ namespace BravaTro.Common
         private List<string> GetInputFiles()
         {
             String inputFilesDirectory = Settings.Default.WorkingDirectory;
-            String baseUrl = "https://mediastore.example/video";
+            String baseUrl = Settings.Default.MediaStoreUrl;
             
             List<String> answerFiles = new List<string>();
 

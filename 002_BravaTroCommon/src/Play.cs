@@ -25,7 +25,7 @@ namespace BravaTro.Common {
       ShowButtons = showButtons ?? true;
       if (!FileHelper.IsRemoteUrl(fileName) && !FileHelper.IsLocalUrl(fileName))
       {
-				this.fileName = "https://media.example/video/" + fileName;
+				this.fileName = Settings.Default.MediaUrl + fileName;
       }
       else
       {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace BravaTro.Common
 {
-    public class StringHelper
+    public static class StringHelper
     {
         public static string FormatInterviewCode(long code)
         {
@@ -40,7 +40,7 @@ namespace BravaTro.Common
             return result;
         }
 
-        public static string RemoveSeparators(string s)
+        public static string RemoveSeparators(this string s)
         {
             return s.Replace("-", "").Replace(" ", "");
         }

@@ -59,7 +59,7 @@ namespace BravaTro.Common
                 return defaultValue;
         }
 
-        internal static bool? GetAttributeBool(XmlNode node, string attributeName, bool? defaultValue)
+        internal static bool? GetAttributeBool(XmlNode node, string attributeName, bool? defaultValue = null)
         {
             if (node.Attributes[attributeName] != null)
                 return node.Attributes[attributeName].InnerText.ToLower() == "true";
