@@ -59,6 +59,7 @@ namespace BravaTro.RemoteClient
 						  if (args.Length > 0 && args[0].ToLower() == "/upload")
 						  {
 							  ApplicationHelper.Exit();
+							  return;
 						  }
                 }
                 else

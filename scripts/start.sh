@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Starts the program as a user would: the service stand-in and the printer if they aren't
+# running, then the program under Mono on the current DISPLAY. Arguments are passed on
+# (/setup, /upload).
+set -euo pipefail
+cd "$(dirname "$0")/.."
+bash scripts/install.sh
+[ -f bin/Debug/net48/BravaTro.RemoteClient.exe ] || bash scripts/build.sh
+bash scripts/printer.sh
+bash stubs/MKService/start.sh
+cd bin/Debug/net48
+exec env MONO_IOMAP=all mono BravaTro.RemoteClient.exe "$@"
