@@ -4,7 +4,7 @@
 set -euo pipefail
 pkgs="mono-runtime mono-devel libmono-system-windows-forms4.0-cil libmono-system-web4.0-cil
  libmono-system-web-services4.0-cil libmono-system-management4.0-cil libmono-system-deployment4.0-cil
- xvfb xauth cups cups-client printer-driver-cups-pdf poppler-utils imagemagick gcc make curl procps"
+ xvfb xauth cups cups-client printer-driver-cups-pdf poppler-utils imagemagick gcc make curl procps x11-utils"
 missing=""
 for p in $pkgs; do
   dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"

@@ -9,7 +9,6 @@ namespace BravaTro.Common
   using Microsoft.Expression.Encoder.Profiles;
   using System.IO;
 
-  using GuiMidWare.HelperClasses;
   using System.Drawing;
   using BravaTro;
   using Microsoft.Expression.Encoder;
