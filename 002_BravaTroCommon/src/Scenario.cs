@@ -476,7 +476,7 @@ namespace BravaTro.Common {
             Record record = step as Record;
             // Recordings under parents that had already started are deleted, so they are recorded
             // again.
-            if (record != null && record.ParentStep.State != StepState.Undefined)
+            if (record != null && record.ParentStep.State == StepState.Started)
             {
               if (File.Exists(record.FileName))
               {
@@ -751,6 +751,14 @@ namespace BravaTro.Common {
           throw new System.Exception("A group must have some children");
         }
         ActiveStep = activeStep.Steps[0];
+      }
+      // The step and each container whose last step it is are finished; the other containers are
+      // started. So GetNextStep passes by a question group that was begun or answered.
+      bool isLast = true;
+      for (Step step = activeStep; step != null; step = step.ParentStep)
+      {
+        if (isLast || step.State == StepState.Undefined) step.State = isLast ? StepState.Finished : StepState.Started;
+        isLast = isLast && step.ParentStep != null && step.ParentStep.Steps.IndexOf(step) == step.ParentStep.Steps.Count - 1;
       }
       using (new DebugBlock("Step: " + activeStep.GetType().Name))
       {
