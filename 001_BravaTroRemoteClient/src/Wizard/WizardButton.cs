@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using BravaTro.Common;
 using BravaTro.Common.Service;
-using BravaTro.Common.Wizard;
 using BravaTro.RemoteClient.Interview;
-using BravaTro.RemoteClient.Payment;
 
 namespace BravaTro.RemoteClient.Wizard
 {
