@@ -157,9 +157,11 @@ namespace BravaTro.RemoteClient.Interview
                     switch (linkedInterviewHeader.InterviewType)
                     {
                         case InterviewType.Prepare:
+                        case InterviewType.Normal:
                             Controller.Questions = "";
                             break;
                         case InterviewType.Interview:
+                        case InterviewType.Free:
                             Controller.Questions = "0";
                             break;
                         default:
