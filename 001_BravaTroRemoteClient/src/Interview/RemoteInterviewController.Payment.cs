@@ -79,6 +79,8 @@ namespace BravaTro.RemoteClient.Interview
             {
                 WriteFinishFiles();
             }
+            // The interview is over: the next start must not offer to resume it.
+            File.Delete(Path.Combine(Settings.Default.WorkingDirectory, Constants.ResumeFile));
             Scenario.DisplayForm.EnqueueAction(DisplayActionEnum.Abort);
             Scenario.Finish();
         }
