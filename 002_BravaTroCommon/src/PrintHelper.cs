@@ -50,13 +50,16 @@ namespace BravaTro.Common
                 e.Graphics.PageUnit = GraphicsUnit.Millimeter;
                 e.Graphics.DrawImage(printContentImage, new Rectangle(4, 85, 116, 116));
 
-                Font f = new Font("Arial", 12, FontStyle.Bold);
+                // Mono's printer Graphics places text right only in points, with the font sized in
+                // world units: the name's millimetres are turned into points (72 / 25.4 a mm).
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                Font f = new Font("Arial", 12, FontStyle.Bold, GraphicsUnit.World);
                 Brush b = new SolidBrush(Color.FromArgb(40, 76, 42));
 
                 SizeF s = e.Graphics.MeasureString(name, f);
                 // Subtracting half the measured size centres the text on this point. A name 40 mm
                 // wide starts at X = 43.5.
-                PointF ptf = new PointF(63.5f, 184);
+                PointF ptf = new PointF(63.5f * 72 / 25.4f, 184 * 72 / 25.4f);
                 ptf.X -= s.Width / 2.0f;
                 ptf.Y -= s.Height / 2.0f;
 

@@ -18,6 +18,7 @@ namespace BravaTro.Common
             }
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public string PasswordHash { get; private set; }
 
         public string Email { get; set; }
