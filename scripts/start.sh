@@ -5,8 +5,9 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/install.sh
-[ -f bin/Debug/net48/BravaTro.RemoteClient.exe ] || bash scripts/build.sh
+[ -f bin/Debug/net48/BravaTro.RemoteClient ] || bash scripts/build.sh
 bash scripts/printer.sh
 bash stubs/MKService/start.sh
 cd bin/Debug/net48
-exec env MONO_IOMAP=all mono BravaTro.RemoteClient.exe "$@"
+# The launcher is the Mono runtime under the program's name (see the csproj).
+exec env MONO_IOMAP=all ./BravaTro.RemoteClient BravaTro.RemoteClient.exe "$@"
