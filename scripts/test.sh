@@ -13,16 +13,17 @@ if [ -z "${DISPLAY:-}" ]; then
   Xvfb :97 -screen 0 1600x1000x24 >/dev/null 2>&1 & started_x=$!
   sleep 1
 fi
-service_was_running=""
-curl -s -o /dev/null http://127.0.0.1:8780/MKService.asmx && service_was_running=1
+# The tests want a service stand-in of their own, with fresh data: one that scripts/start.sh
+# left running is stopped first.
+bash stubs/MKService/stop.sh
 export MKSERVICE_DATA="$(mktemp -d)"
-[ -n "$service_was_running" ] || bash stubs/MKService/start.sh || exit 1
+bash stubs/MKService/start.sh || exit 1
 runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 cd tests/bin/Debug/net48
 MONO_IOMAP=all timeout 1500 mono "$runner" Tests.dll -noshadow -parallel none -noappdomain "$@" | tee /tmp/bravatro-tests.log
 rc=${PIPESTATUS[0]}
 cd - >/dev/null
-[ -n "$service_was_running" ] || bash stubs/MKService/stop.sh
+bash stubs/MKService/stop.sh
 [ -z "$started_x" ] || kill "$started_x"
 line=$(grep -E "Total: [0-9]+" /tmp/bravatro-tests.log | tail -1)
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')

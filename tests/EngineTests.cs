@@ -195,16 +195,24 @@ namespace Tests
                 Settings.Default.VideoDevice = "Standin Camera";
                 Settings.Default.AudioDevice = "Standin Microphone";
                 ResourceHelper.Scenarios["EngineHost.xml"] = @"<Scenario name='h' codebehind='BravaTro.RemoteClient.Interview.RemoteInterviewController, BravaTro.RemoteClient'>
+  <Play file='Intro1.wmv' isBlocking='false'/>
   <Group><Code action='SetText' text='Meséljen!'/><Record file='a999.wmv'>" + Buttons + @"</Record></Group>
   <Play file='empty'><AlternativeText>End</AlternativeText><Button text='V' image='Befejezes.png' action='Continue'/></Play>
 </Scenario>";
+                var host = new InterviewHost("EngineHost.xml") { Dock = DockStyle.Fill };
                 using (var form = new Form { Width = 1400, Height = 800 })
+                try
                 {
-                    var host = new InterviewHost("EngineHost.xml") { Dock = DockStyle.Fill };
+                    // Only this host's lines count: the log also holds earlier tests' lines.
+                    string mark = "EngineHost " + Guid.NewGuid();
+                    StatusMonitor.WriteLine(mark);
                     form.Controls.Add(host);
                     form.Show();
-                    Func<string, bool> logged = line => Sta.WaitFor(() => StatusMonitor.Lines.Any(l => l.EndsWith("Setting state: " + line)));
+                    Func<string, bool> logged = line => Sta.WaitFor(() => StatusMonitor.Lines.SkipWhile(l => !l.EndsWith(mark)).Any(l => l.EndsWith("Setting state: " + line)));
                     var c = (RemoteInterviewController)((Scenario)typeof(InterviewHost).GetField("scenario", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host)).Controller;
+                    // The clip comes from the media stand-in and plays until its end moves the scenario on.
+                    Assert.True(logged("Stopped->Playing"));
+                    Assert.True(logged("Playing->Stopped"));
                     Assert.True(logged("Stopped->Recording"));
                     Assert.Equal("Meséljen!", host.Text);
                     c.Pause();
@@ -214,6 +222,9 @@ namespace Tests
                     c.NextQuestion();
                     Assert.True(logged("Stopped->SnapIn"));
                     Assert.True(File.Exists(Path.Combine(Work, "a999.wmv")));
+                }
+                finally
+                {
                     host.Stop();
                 }
             });

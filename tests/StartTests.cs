@@ -19,8 +19,14 @@ namespace Tests
         static readonly string Bin = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
         static readonly string Repo = Path.GetFullPath(Path.Combine(Bin, "../../../.."));
 
+        /// <summary>
+        /// Runs the start with no interview of other tests left in the working directory that
+        /// Program.Main takes.
+        /// </summary>
         static void RunMain(params string[] args)
         {
+            string work = Path.Combine(Application.UserAppDataPath, "EmlekTrezor");
+            if (Directory.Exists(work)) Directory.Delete(work, true);
             typeof(MainForm).Assembly.EntryPoint.Invoke(null, new object[] { args });
         }
 
@@ -95,7 +101,11 @@ namespace Tests
             {
                 EncoderHelper.Refresh();
                 timer.Start();
-                RunMain();
+                using (var dialogs = new Dialogs())
+                {
+                    RunMain();
+                    Assert.True(title != null, dialogs.All);
+                }
             }
             finally
             {
@@ -135,9 +145,13 @@ namespace Tests
             }
             finally
             {
-                foreach (int id in new[] { first, second }.Where(i => i != 0))
-                    try { Process.GetProcessById(id).Kill(); } catch (ArgumentException) { }
-                xvfb.Kill();
+                // Killed and reaped: a process that has exited but is still listed makes the
+                // single-instance check of a later start fail.
+                foreach (var process in new[] { first, second }.Where(i => i != 0).Select(Process.GetProcessById).Concat(new[] { xvfb }))
+                {
+                    process.Kill();
+                    process.WaitForExit();
+                }
             }
         }
     }

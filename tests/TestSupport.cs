@@ -16,6 +16,7 @@ namespace Tests
             Exception error = null;
             var thread = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             if (!thread.Join(TimeSpan.FromMinutes(3))) throw new TimeoutException("UI test hung");
             if (error != null) throw new Exception("UI test failed", error);

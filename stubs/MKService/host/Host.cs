@@ -14,6 +14,7 @@ namespace MKServiceStub
     public static class Program
     {
         static AspNetHost aspNet;
+        static Action startAspNet;
         static string videoDir;
 
         public static int Main(string[] args)
@@ -43,8 +44,12 @@ namespace MKServiceStub
             videoDir = Path.Combine(stubDir, "video");
             Store.Configure(dataDir, Path.Combine(stubDir, "codes.txt"), Path.Combine(stubDir, "prices.txt"), version);
 
-            aspNet = (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", siteDir);
-            aspNet.Configure(dataDir, Path.Combine(stubDir, "codes.txt"), Path.Combine(stubDir, "prices.txt"), version);
+            startAspNet = () =>
+            {
+                aspNet = (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", siteDir);
+                aspNet.Configure(dataDir, Path.Combine(stubDir, "codes.txt"), Path.Combine(stubDir, "prices.txt"), version);
+            };
+            startAspNet();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -160,8 +165,19 @@ namespace MKServiceStub
                 headers.Add(request.Headers[key]);
             }
 
-            AspNetResult result = aspNet.Process(request.HttpMethod, request.Url.AbsolutePath, request.Url.Query.TrimStart('?'),
-                headers.ToArray(), body, request.RemoteEndPoint.Address.ToString(), request.LocalEndPoint.Port);
+            AspNetResult result;
+            try
+            {
+                result = aspNet.Process(request.HttpMethod, request.Url.AbsolutePath, request.Url.Query.TrimStart('?'),
+                    headers.ToArray(), body, request.RemoteEndPoint.Address.ToString(), request.LocalEndPoint.Port);
+            }
+            catch (AppDomainUnloadedException)
+            {
+                // ASP.NET unloads the site's domain when its bin changes: a new one serves again.
+                lock (startAspNet) startAspNet();
+                result = aspNet.Process(request.HttpMethod, request.Url.AbsolutePath, request.Url.Query.TrimStart('?'),
+                    headers.ToArray(), body, request.RemoteEndPoint.Address.ToString(), request.LocalEndPoint.Port);
+            }
 
             HttpListenerResponse response = context.Response;
             response.StatusCode = result.Status;
