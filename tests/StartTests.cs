@@ -25,8 +25,14 @@ namespace Tests
         /// </summary>
         static void RunMain(params string[] args)
         {
-            string work = Path.Combine(Application.UserAppDataPath, "EmlekTrezor");
-            if (Directory.Exists(work)) Directory.Delete(work, true);
+            if (Directory.Exists(Work)) Directory.Delete(Work, true);
+            RunMainKeepingFiles(args);
+        }
+
+        static readonly string Work = Path.Combine(Application.UserAppDataPath, "EmlekTrezor");
+
+        static void RunMainKeepingFiles(params string[] args)
+        {
             typeof(MainForm).Assembly.EntryPoint.Invoke(null, new object[] { args });
         }
 
@@ -77,6 +83,32 @@ namespace Tests
                 Settings.Default["ServiceUrl"] = url;
                 Run("bash", Repo + "/stubs/MKService/stop.sh", "MKSERVICE_PORT", "8791", "MKSERVICE_DATA", data);
             }
+        });
+
+        /// <summary>
+        /// Files of an interview not yet uploaded: the start uploads it first, and with /upload
+        /// it ends there.
+        /// </summary>
+        [Fact]
+        public void LeftUploadIsFinishedFirstAndUploadSwitchEndsThere() => Sta.Run(() =>
+        {
+            var service = new BravaTro.Common.Service.MKService();
+            string hash = EncryptionHelper.GetPasswordHash("jelszo");
+            long code = service.CreateInterview("a@example.com", hash, false, "", "", "", "", "", "", "", "", "", "", "", 0, 1, BravaTro.Common.Service.InterviewType.Normal);
+            if (Directory.Exists(Work)) Directory.Delete(Work, true);
+            Directory.CreateDirectory(Work);
+            File.WriteAllText(Path.Combine(Work, Constants.InterviewCodeFile), code.ToString());
+            File.WriteAllText(Path.Combine(Work, Constants.InterviewPasswordFile), "jelszo");
+            File.WriteAllBytes(Path.Combine(Work, Constants.EncryptedFile), new byte[] { 1, 2, 3 });
+            using (var dialogs = new Dialogs())
+            {
+                RunMainKeepingFiles("/upload");
+                Assert.Equal(2, dialogs.Texts.Count);
+                Assert.Contains("még nem lett feltöltve", dialogs.Texts[0]);
+                Assert.Contains("feltöltöttük", dialogs.Texts[1]);
+            }
+            Assert.Equal(3, service.GetUploadStatus(code, EncryptionHelper.GetShaHash(new byte[] { 1, 2, 3 })));
+            Assert.False(File.Exists(Path.Combine(Work, Constants.InterviewCodeFile)));
         });
 
         /// <summary>
