@@ -112,41 +112,47 @@ namespace Tests
         });
 
         /// <summary>
-        /// A saved camera that is no longer listed sends the start to the configuration wizard.
+        /// Saved devices that are still listed start the interview; a saved camera that is no
+        /// longer listed sends the start to the configuration wizard.
         /// </summary>
         [Fact]
         public void AMissingCameraOpensTheWizard() => Sta.Run(() =>
         {
-            Environment.SetEnvironmentVariable("STANDIN_VIDEO_DEVICES", " ");
-            Settings.Default.IsConfigured = true;
-            Settings.Default.VideoDevice = "Standin Camera";
-            string title = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            foreach (string cameras in new[] { "Standin Camera", " " })
             {
-                var main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible);
-                if (main == null) return;
-                title = main.Text;
-                main.Close();
-            };
-            try
-            {
-                EncoderHelper.Refresh();
-                timer.Start();
-                using (var dialogs = new Dialogs())
+                Environment.SetEnvironmentVariable("STANDIN_VIDEO_DEVICES", cameras);
+                Settings.Default.IsConfigured = true;
+                Settings.Default.VideoDevice = "Standin Camera";
+                Settings.Default.AudioDevice = "Standin Microphone";
+                string title = null;
+                // The window is closed once it has been seen twice, after its view has appeared.
+                var timer = new System.Windows.Forms.Timer { Interval = 500 };
+                timer.Tick += (s, e) =>
                 {
-                    RunMain();
-                    Assert.True(title != null, dialogs.All);
+                    var main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible);
+                    if (main == null) return;
+                    if (title == null) { title = main.Text; return; }
+                    main.Close();
+                };
+                try
+                {
+                    EncoderHelper.Refresh();
+                    timer.Start();
+                    using (var dialogs = new Dialogs())
+                    {
+                        RunMain();
+                        Assert.True(title != null, dialogs.All);
+                    }
                 }
+                finally
+                {
+                    timer.Dispose();
+                    Environment.SetEnvironmentVariable("STANDIN_VIDEO_DEVICES", null);
+                    EncoderHelper.Refresh();
+                }
+                Assert.Equal(cameras != " ", Settings.Default.IsConfigured);
+                Assert.Equal(cameras != " " ? "Emléktrezor – interjú" : "Emléktrezor – beállítás", title);
             }
-            finally
-            {
-                timer.Dispose();
-                Environment.SetEnvironmentVariable("STANDIN_VIDEO_DEVICES", null);
-                EncoderHelper.Refresh();
-            }
-            Assert.False(Settings.Default.IsConfigured);
-            Assert.Equal("Emléktrezor – beállítás", title);
         });
 
         /// <summary>

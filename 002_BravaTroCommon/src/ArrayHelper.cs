@@ -11,9 +11,8 @@ namespace BravaTro.Common
         {
             foreach (Object element in array)
             {
-                // Compares Object references, so boxed value types or equal but distinct strings
-                // never match.
-                if (element == item)
+                // Compares by value, so equal strings and boxed values match.
+                if (Equals(element, item))
                 {
                     return true;
                 }
