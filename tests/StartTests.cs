@@ -184,12 +184,14 @@ namespace Tests
             finally
             {
                 // Killed and reaped: a process that has exited but is still listed makes the
-                // single-instance check of a later start fail.
-                foreach (var process in new[] { first, second }.Where(i => i != 0).Select(Process.GetProcessById).Concat(new[] { xvfb }))
+                // single-instance check of a later start fail. Xvfb is ended so that it removes its lock.
+                foreach (var process in new[] { first, second }.Where(i => i != 0).Select(Process.GetProcessById))
                 {
                     process.Kill();
                     process.WaitForExit();
                 }
+                Run("kill", xvfb.Id.ToString());
+                xvfb.WaitForExit();
             }
         }
     }
