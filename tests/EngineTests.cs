@@ -168,8 +168,15 @@ namespace Tests
                 File.WriteAllText(Path.Combine(Work, "a101.wmv"), "");
                 File.WriteAllText(Path.Combine(Work, "a102.wmv"), "");
 
+                // Started again, the person is asked whether to go on with the interview.
                 var fake = new Fake();
-                Scenario resumed = Start(fake, ResumeInfo.Load(Path.Combine(Work, "Resume.xml")));
+                GC.KeepAlive(fake.Handle);
+                Scenario resumed;
+                using (var dialogs = new Dialogs { Answer = d => DialogResult.Yes })
+                {
+                    resumed = Scenario.CreateScenario("EngineTest.xml", fake, fake);
+                    Assert.Contains("folytatni", dialogs.All);
+                }
                 var controller = (RemoteInterviewController)resumed.Controller;
                 Assert.Equal(77, controller.InterviewCode);
                 Assert.Equal("101-102", controller.Questions);
@@ -181,6 +188,14 @@ namespace Tests
                 fake.Press("Folytatas.png");
                 Assert.Equal("2/2", fake.IndexText);
                 Assert.Equal("Record:a102.wmv", fake.Last);
+
+                // Declined, the earlier interview's files go and the interview starts afresh.
+                var fresh = new Fake();
+                GC.KeepAlive(fresh.Handle);
+                using (new Dialogs { Answer = d => DialogResult.No })
+                    Scenario.CreateScenario("EngineTest.xml", fresh, fresh);
+                Assert.False(File.Exists(Path.Combine(Work, "a101.wmv")));
+                Assert.Equal(new[] { "Kezdes.png" }, fresh.Visible);
             });
         }
 
