@@ -5,7 +5,6 @@ namespace BravaTro.Common
   using System.IO;
   using System.Linq;
   using System.Runtime.InteropServices;
-  using System.Threading;
   using System.Windows.Forms;
   using BravaTro.Common.Encoder;
   using BravaTro.Common.Properties;
@@ -17,8 +16,8 @@ namespace BravaTro.Common
   /// <summary>
   /// Records the answers with the configured camera and microphone. It is a borderless top-most
   /// window over the interview's black display that shows the camera's preview while an answer is
-  /// recorded. It runs its own message loop on ApplicationHelper.CaptureThread, so the display
-  /// main loop's calls are marshalled to that thread.
+  /// recorded. It belongs to the thread that creates it (the interview's UI thread), so the
+  /// display main loop's calls are marshalled to that thread.
   /// </summary>
   public class CaptureForm : Form
   {
@@ -39,28 +38,13 @@ namespace BravaTro.Common
     }
 
     /// <summary>
-    /// Creates the form at the given screen rectangle on a new capture thread and waits until its
-    /// window exists. The form stays hidden until Record.
+    /// Creates the form at the given screen rectangle and its window. The form stays hidden until
+    /// Record.
     /// </summary>
     public static CaptureForm CreateCaptureForm(Rectangle bounds)
     {
-      CaptureForm form = null;
-      using (var created = new ManualResetEvent(false))
-      {
-        var thread = new Thread(() =>
-        {
-          form = new CaptureForm(bounds);
-          form.CreateHandle();
-          created.Set();
-          Application.Run();
-        });
-        thread.Name = "Capture";
-        thread.IsBackground = true;
-        thread.SetApartmentState(ApartmentState.STA);
-        ApplicationHelper.CaptureThread = thread;
-        thread.Start();
-        created.WaitOne();
-      }
+      CaptureForm form = new CaptureForm(bounds);
+      form.CreateHandle();
       return form;
     }
 
