@@ -123,7 +123,7 @@ namespace Tests
             if (password) File.WriteAllText(Path.Combine(Work, Constants.InterviewPasswordFile), "jelszo");
             File.WriteAllBytes(Path.Combine(Work, Constants.EncryptedFile), video);
             var uploader = new InterviewUploader();
-            typeof(InterviewUploader).GetMethod("ProcessFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(uploader, null);
+            Tests.Upload.ProcessFiles(uploader);
             return uploader;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -81,6 +82,18 @@ namespace Tests
         public void Dispose()
         {
             timer.Dispose();
+        }
+    }
+
+    static class Upload
+    {
+        /// <summary>
+        /// The uploader thread's body, run on the calling thread, where Dialogs answers its
+        /// questions.
+        /// </summary>
+        public static void ProcessFiles(BravaTro.Common.InterviewUploader uploader)
+        {
+            typeof(BravaTro.Common.InterviewUploader).GetMethod("ProcessFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(uploader, null);
         }
     }
 }

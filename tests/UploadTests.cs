@@ -34,11 +34,6 @@ namespace Tests
             return code;
         }
 
-        static void ProcessFiles(InterviewUploader uploader)
-        {
-            typeof(InterviewUploader).GetMethod("ProcessFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(uploader, null);
-        }
-
         [Fact]
         public void AnsweredInterviewIsJoinedEncryptedAndUploaded()
         {
@@ -51,7 +46,7 @@ namespace Tests
                 using (var dialogs = new Dialogs())
                 {
                     var uploader = new InterviewUploader();
-                    ProcessFiles(uploader);
+                    Upload.ProcessFiles(uploader);
                     Assert.True(uploader.IsSuccess, dialogs.All);
                 }
             });
@@ -80,7 +75,7 @@ namespace Tests
                     {
                         var uploader = new InterviewUploader();
                         typeof(InterviewUploader).GetMethod(item, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(uploader, new object[] { null, EventArgs.Empty });
-                        ProcessFiles(uploader);
+                        Upload.ProcessFiles(uploader);
                         Assert.False(uploader.IsSuccess);
                     }
                 });
