@@ -21,7 +21,6 @@ namespace Tests
     public class ServiceTests
     {
         static readonly string Work = Path.Combine(Path.GetTempPath(), "service-tests");
-        static readonly string Data = Environment.GetEnvironmentVariable("MKSERVICE_DATA") ?? "/tmp/mkservice-data";
         static readonly string Hash = EncryptionHelper.GetPasswordHash("jelszo");
         readonly MKService service = new MKService();
 
@@ -34,7 +33,7 @@ namespace Tests
 
         long Create()
         {
-            return service.CreateInterview("a@example.com", Hash, false, "", "", "", "", "", "", "", "", "", "", "", 0, 1, InterviewType.Normal);
+            return Tests.Upload.CreateInterview(service);
         }
 
         static ErrorCode Fault(Action call)
@@ -94,7 +93,7 @@ namespace Tests
         [Fact]
         public void SentErrorReportIsKeptOnlyAfterOk()
         {
-            string errors = Path.Combine(Data, "errors");
+            string errors = Path.Combine(Tests.Upload.Data, "errors");
             int before = Directory.GetFiles(errors).Length;
             Sta.Run(() =>
             {

@@ -93,8 +93,7 @@ namespace Tests
         public void LeftUploadIsFinishedFirstAndUploadSwitchEndsThere() => Sta.Run(() =>
         {
             var service = new BravaTro.Common.Service.MKService();
-            string hash = EncryptionHelper.GetPasswordHash("jelszo");
-            long code = service.CreateInterview("a@example.com", hash, false, "", "", "", "", "", "", "", "", "", "", "", 0, 1, BravaTro.Common.Service.InterviewType.Normal);
+            long code = Upload.CreateInterview(service);
             if (Directory.Exists(Work)) Directory.Delete(Work, true);
             Directory.CreateDirectory(Work);
             File.WriteAllText(Path.Combine(Work, Constants.InterviewCodeFile), code.ToString());

@@ -88,6 +88,20 @@ namespace Tests
     static class Upload
     {
         /// <summary>
+        /// The service stand-in's data folder, as the test command sets it.
+        /// </summary>
+        public static readonly string Data = Environment.GetEnvironmentVariable("MKSERVICE_DATA") ?? "/tmp/mkservice-data";
+
+        /// <summary>
+        /// A priced normal interview on the service stand-in whose password is "jelszo".
+        /// </summary>
+        public static long CreateInterview(BravaTro.Common.Service.MKService service)
+        {
+            return service.CreateInterview("a@example.com", BravaTro.Common.EncryptionHelper.GetPasswordHash("jelszo"), false,
+                "", "", "", "", "", "", "", "", "", "", "", 0, 1, BravaTro.Common.Service.InterviewType.Normal);
+        }
+
+        /// <summary>
         /// The uploader thread's body, run on the calling thread, where Dialogs answers its
         /// questions.
         /// </summary>

@@ -17,8 +17,6 @@ namespace Tests
     public class UploadTests
     {
         static readonly string Work = Path.Combine(Path.GetTempPath(), "upload-tests");
-        static readonly string Data = Environment.GetEnvironmentVariable("MKSERVICE_DATA") ?? "/tmp/mkservice-data";
-        static readonly string Hash = EncryptionHelper.GetPasswordHash("jelszo");
         readonly MKService service = new MKService();
 
         long Prepare(params string[] answers)
@@ -28,7 +26,7 @@ namespace Tests
             Settings.Default.WorkingDirectory = Work;
             foreach (string answer in answers)
                 File.WriteAllText(Path.Combine(Work, answer), "STANDIN-MEDIA 4000\n");
-            long code = service.CreateInterview("a@example.com", Hash, false, "", "", "", "", "", "", "", "", "", "", "", 0, 1, InterviewType.Normal);
+            long code = Upload.CreateInterview(service);
             File.WriteAllText(Path.Combine(Work, Constants.InterviewCodeFile), code.ToString());
             File.WriteAllText(Path.Combine(Work, Constants.InterviewPasswordFile), "jelszo");
             return code;
@@ -54,7 +52,7 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(Work, Constants.EncryptedFile)));
 
             string video = Path.Combine(Work, "uploaded.wmv");
-            EncryptionHelper.Decrypt(key, Path.Combine(Data, "uploads", code + ".bin"), video, null);
+            EncryptionHelper.Decrypt(key, Path.Combine(Upload.Data, "uploads", code + ".bin"), video, null);
             string[] parts = File.ReadAllLines(video).Where(l => l.StartsWith("part ")).Select(l => l.Split(' ')[1]).ToArray();
             // Intro, each answer after its question (a102 has no question clip here), then the outro;
             // the answers lose their last three seconds.

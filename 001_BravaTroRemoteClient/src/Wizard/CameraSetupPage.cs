@@ -24,12 +24,7 @@ namespace BravaTro.RemoteClient.Wizard
             AddText("Válassza ki, melyik kamerával készüljön az interjú, és a Kamerakép gombbal nézze meg a képét! " +
                 "Állítsa be a kamerát úgy, hogy az arca a kép közepére essen.", 100, 70);
 
-            cbDevices = new ComboBox();
-            cbDevices.DropDownStyle = ComboBoxStyle.DropDownList;
-            cbDevices.ForeColor = ColorText;
-            cbDevices.Location = new Point(30, 180);
-            cbDevices.Name = "cbDevices";
-            cbDevices.Size = new Size(420, 30);
+            cbDevices = DeviceList.Create(new Point(30, 180), ColorText);
             Controls.Add(cbDevices);
             bTest = AddButton("wizard_proba.PNG", "Kamerakép", new Point(480, 176), bTest_Click);
             bTest.Name = "bTest";

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace BravaTro.RemoteClient.Wizard
@@ -9,6 +10,20 @@ namespace BravaTro.RemoteClient.Wizard
     /// </summary>
     static class DeviceList
     {
+        /// <summary>
+        /// The drop-down list of a setup page at the given place.
+        /// </summary>
+        public static ComboBox Create(Point location, Color foreColor)
+        {
+            ComboBox box = new ComboBox();
+            box.DropDownStyle = ComboBoxStyle.DropDownList;
+            box.ForeColor = foreColor;
+            box.Location = location;
+            box.Name = "cbDevices";
+            box.Size = new Size(420, 30);
+            return box;
+        }
+
         public static void Fill(ComboBox box, string[] devices, string saved, Action<string> choose)
         {
             box.Items.AddRange(devices);

@@ -24,12 +24,7 @@ namespace BravaTro.RemoteClient.Wizard
             AddText("Válassza ki, melyik mikrofonnal készüljön az interjú, majd kattintson a Felvétel gombra és " +
                 "mondjon néhány szót! A Leállítás gombbal fejezheti be a próbafelvételt.", 100, 70);
 
-            cbDevices = new ComboBox();
-            cbDevices.DropDownStyle = ComboBoxStyle.DropDownList;
-            cbDevices.ForeColor = ColorText;
-            cbDevices.Location = new Point(30, 190);
-            cbDevices.Name = "cbDevices";
-            cbDevices.Size = new Size(420, 30);
+            cbDevices = DeviceList.Create(new Point(30, 190), ColorText);
             Controls.Add(cbDevices);
             bTest = AddButton("wizard_proba.PNG", "Felvétel", new Point(480, 186), bTest_Click);
             bTest.Name = "bTest";
