@@ -17,13 +17,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The type picker, the payment page and the controller, run as a scenario against the service
+    /// The type picker, the registration page, the payment page and the controller, run as a scenario against the service
     /// stand-in, on a display that shows each snap-in at once the way InterviewHost does.
     /// </summary>
     public class SnapInTests
     {
         const string Xml = @"<Scenario name='t' codebehind='BravaTro.RemoteClient.Interview.RemoteInterviewController'>
   <SnapIn codebehind='BravaTro.RemoteClient.Interview.TypePickerSnapIn'/>
+  <SnapIn codebehind='BravaTro.RemoteClient.Interview.RegistrationSnapIn' condition='!IsRegistered'/>
   <SnapIn codebehind='BravaTro.RemoteClient.Interview.PaymentSnapIn' condition='!IsPaid'/>
   <Play file='empty'><AlternativeText>Kész</AlternativeText><Button text='Vége' image='Folytatas.png' action='Finish'/></Play>
 </Scenario>";
@@ -197,13 +198,80 @@ namespace Tests
             });
         }
 
-        static PaymentSnapIn ToPayment(Host host, bool invoice)
+        static RegistrationSnapIn ToRegistration(Host host, bool invoice)
         {
             var picker = host.Shown;
             Click(picker, "cbContract");
             F<CheckBox>(picker, "cbInvoice").Checked = invoice;
             Click(picker, "bNext");
+            return Assert.IsType<RegistrationSnapIn>(host.Shown);
+        }
+
+        static void Fill(object page, string prefix, params string[] values)
+        {
+            string[] fields = { "Name", "Country", "City", "Street", "PostalCode", "Vat" };
+            for (int i = 0; i < values.Length; i++)
+                F<TextBox>(page, prefix + fields[i]).Text = values[i];
+        }
+
+        static PaymentSnapIn ToPayment(Host host, bool invoice)
+        {
+            var registration = ToRegistration(host, invoice);
+            F<TextBox>(registration, "tEmail").Text = "vevo@example.com";
+            if (invoice)
+                Fill(registration, "tInvoice", "Minta Kft.", "Magyarország", "Budapest", "Fő utca 1.", "1011", "12345678-2-41");
+            Click(registration, "bNext");
             return Assert.IsType<PaymentSnapIn>(host.Shown);
+        }
+
+        [Fact]
+        public void RegistrationSendsEmailAndInvoiceDataWithTheNewInterview()
+        {
+            Run((host, c, dialogs) =>
+            {
+                var registration = ToRegistration(host, true);
+                Assert.True(Visible(registration, "pInvoice"));
+                F<TextBox>(registration, "tEmail").Text = "vevo@example.com";
+                Assert.False(Visible(registration, "bNext"));
+                Fill(registration, "tInvoice", "Minta Kft.", "Magyarország", "Budapest", "Fő utca 1.", "1011");
+                Assert.True(Visible(registration, "bNext"));
+                F<CheckBox>(registration, "cbSameAdress").Checked = false;
+                Assert.False(Visible(registration, "bNext"));
+                Fill(registration, "tPostal", "Minta Kft. postázó", "Magyarország", "Szeged", "Kert utca 2.", "6720");
+                Click(registration, "bNext");
+                Assert.IsType<PaymentSnapIn>(host.Shown);
+                Assert.True(c.IsRegistered);
+
+                string record = File.ReadAllText(Path.Combine(Upload.Data, "interviews", c.InterviewCode + ".xml"));
+                foreach (string value in new[] { "<Email>vevo@example.com<", "<NeedsInvoice>true<", "<InvoiceName>Minta Kft.<", "<InvoiceCity>Budapest<", "<InvoicePostalCode>1011<", "<InvoiceVat />", "<PostalCity>Szeged<", "<PostalStreet>Kert utca 2.<" })
+                    Assert.Contains(value, record);
+
+                var fields = new Dictionary<string, string>();
+                c.GetFields(fields);
+                var resumed = new RemoteInterviewController();
+                resumed.SetFields(fields);
+                Assert.Equal("Szeged", resumed.User.InvoicePostalAdress.City);
+                Assert.Equal("Fő utca 1.", resumed.User.InvoiceAdress.Street);
+                Assert.Equal("vevo@example.com", resumed.User.Email);
+            });
+        }
+
+        [Fact]
+        public void RegistrationWithoutInvoiceNeedsOnlyTheEmail()
+        {
+            Run((host, c, dialogs) =>
+            {
+                var registration = ToRegistration(host, false);
+                Assert.False(Visible(registration, "pInvoice"));
+                Assert.False(Visible(registration, "bNext"));
+                F<TextBox>(registration, "tEmail").Text = "  ";
+                Assert.False(Visible(registration, "bNext"));
+                F<TextBox>(registration, "tEmail").Text = "vevo@example.com";
+                Assert.True(Visible(registration, "bNext"));
+                Click(registration, "bBack");
+                Assert.True(host.Stopped);
+                Assert.False(c.IsRegistered);
+            });
         }
 
         [Fact]
@@ -286,13 +354,16 @@ namespace Tests
                 string pdfs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
                 Directory.CreateDirectory(pdfs);
                 string[] before = Directory.GetFiles(pdfs);
-                c.IsPaid = true;
+                c.IsPaid = c.IsRegistered = true;
                 c.InterviewCode = 987654321098;
                 c.User.Password = "87654321";
+                c.User.Email = "adatlap@example.com";
                 c.Print("Adatlap.rtf");
                 Assert.IsType<TextSnapIn>(host.Shown);
                 Assert.True(Sta.WaitFor(() => Directory.GetFiles(pdfs).Except(before).Any(f => PdfText(f).Contains("9876-5432-1098")), 60000));
-                Assert.Contains("87654321", PdfText(Directory.GetFiles(pdfs).Except(before).First()));
+                string sheet = PdfText(Directory.GetFiles(pdfs).Except(before).First());
+                Assert.Contains("87654321", sheet);
+                Assert.Contains("adatlap@example.com", sheet);
             });
         }
     
@@ -318,6 +389,9 @@ namespace Tests
                     Click(picker, "cbContract");
                     F<CheckBox>(picker, "cbInvoice").Checked = true;
                     Click(picker, "bNext");
+                    Assert.True(Sta.WaitFor(() => shown() is RegistrationSnapIn));
+                    F<TextBox>(shown(), "tEmail").Text = "vevo@example.com";
+                    Click(shown(), "bNext");
                     Assert.True(Sta.WaitFor(() => shown() is TextSnapIn));
                     var c = (RemoteInterviewController)F<Scenario>(host, "scenario").Controller;
                     Assert.True(c.InterviewCode > 0);

@@ -55,16 +55,14 @@ namespace BravaTro.RemoteClient.Interview
         #region Resume
 
         /// <summary>
-        /// The controller's values and its user's (e-mail, password ...): every public
-        /// read-write property of a simple type, the user's ones as "User.Name".
+        /// The controller's values and its user's (e-mail, password, addresses ...): every public
+        /// read-write property of a simple type, the user's ones as "User.Name", their
+        /// addresses' as "User.InvoiceAdress.City".
         /// </summary>
         public void GetFields(Dictionary<string, string> fields)
         {
             foreach (KeyValuePair<string, object> field in Fields(this, ""))
                 fields[field.Key] = Convert.ToString(field.Value, CultureInfo.InvariantCulture);
-            if (User != null)
-                foreach (KeyValuePair<string, object> field in Fields(User, "User."))
-                    fields[field.Key] = Convert.ToString(field.Value, CultureInfo.InvariantCulture);
         }
 
         public void SetFields(Dictionary<string, string> fields)
@@ -72,13 +70,15 @@ namespace BravaTro.RemoteClient.Interview
             foreach (KeyValuePair<string, string> field in fields)
             {
                 object target = this;
-                string name = field.Key;
-                if (name.StartsWith("User."))
+                string[] path = field.Key.Split('.');
+                if (path[0] == "User" && User == null)
+                    User = new User();
+                for (int i = 0; i < path.Length - 1 && target != null; i++)
                 {
-                    target = User ?? (User = new User());
-                    name = name.Substring("User.".Length);
+                    PropertyInfo part = target.GetType().GetProperty(path[i]);
+                    target = part != null && IsPart(part) ? part.GetValue(target, null) : null;
                 }
-                PropertyInfo property = target.GetType().GetProperty(name);
+                PropertyInfo property = target == null ? null : target.GetType().GetProperty(path[path.Length - 1]);
                 if (property == null || !IsField(property))
                     continue;
                 object value = property.PropertyType.IsEnum
@@ -93,6 +93,17 @@ namespace BravaTro.RemoteClient.Interview
             foreach (PropertyInfo property in target.GetType().GetProperties())
                 if (IsField(property))
                     yield return new KeyValuePair<string, object>(prefix + property.Name, property.GetValue(target, null));
+                else if (IsPart(property) && property.GetValue(target, null) != null)
+                    foreach (KeyValuePair<string, object> field in Fields(property.GetValue(target, null), prefix + property.Name + "."))
+                        yield return field;
+        }
+
+        /// <summary>
+        /// The user and the user's addresses, whose values travel with the controller's.
+        /// </summary>
+        static bool IsPart(PropertyInfo property)
+        {
+            return property.PropertyType == typeof(User) || typeof(Adress).IsAssignableFrom(property.PropertyType);
         }
 
         static bool IsField(PropertyInfo property)
