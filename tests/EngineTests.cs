@@ -23,15 +23,17 @@ namespace Tests
         <Button text='E' image='Elozo.png' action='Previous' condition='!IsFirstQuestion'/>
         <Button text='K' image='Kovetkezo.png' action='NextQuestion'/>";
 
-        // Short answer times only for a registered user: a leaf step's condition.
+        // Short answer times only for a registered user: a leaf step's condition, right after the
+        // resume point. A group may have buttons of its own.
         const string Xml = @"<Scenario name='e' codebehind='BravaTro.RemoteClient.Interview.RemoteInterviewController, BravaTro.RemoteClient'>
   <Play file='empty'><AlternativeText>Start</AlternativeText><Button text='S' image='Kezdes.png' action='Questions=101-102'/></Play>
   <For name='L' variable='i' from='101' to='103' condition='Questions!=0'>
     <Group name='G$i' condition='$i in Questions'>
+      <Button text='Q' image='Kerdesek.png' action='CustomQuestion'/>
       <ResumePoint name='R$i'/>
-      <Code action='SetText' index='$i' questions='Questions'/>
       <Code action='SetTimer' time='2' condition='IsRegistered'/>
       <Code action='SetTimer' time='100' condition='!IsRegistered'/>
+      <Code action='SetText' index='$i' questions='Questions'/>
       <Record file='a$i.wmv'>" + Buttons + @"</Record>
     </Group>
   </For>
@@ -91,6 +93,13 @@ namespace Tests
             Run((s, c, f) =>
             {
                 Assert.Equal("101-102", c.Questions);
+                Assert.Equal("Kerdesek.png", s.Steps[1].Steps[0].Buttons.Single().Image);
+                // A condition naming no property of the controller is refused, whatever its form.
+                foreach (string condition in new[] { "Question!=0", "Question==0", "Question" })
+                {
+                    ResourceHelper.Scenarios["Bad.xml"] = Xml.Replace("Questions!=0", condition);
+                    Assert.Throws<NotImplementedException>(() => Scenario.Load("Bad.xml"));
+                }
                 Assert.Equal(ResourceHelper.Questions[101], f.Text);
                 Assert.Equal("1/2", f.IndexText);
                 Assert.Equal("1:40", f.TimerText);
@@ -164,6 +173,7 @@ namespace Tests
             Run((s, c, f) =>
             {
                 c.InterviewCode = 77;
+                c.IsRegistered = true;
                 f.Press("Kovetkezo.png");
                 File.WriteAllText(Path.Combine(Work, "a101.wmv"), "");
                 File.WriteAllText(Path.Combine(Work, "a102.wmv"), "");
@@ -186,6 +196,8 @@ namespace Tests
 
                 Assert.Equal(new[] { "Folytatas.png" }, fake.Visible);
                 fake.Press("Folytatas.png");
+                // The step after the resume point that the restored values allow.
+                Assert.Equal("0:02", fake.TimerText);
                 Assert.Equal("2/2", fake.IndexText);
                 Assert.Equal("Record:a102.wmv", fake.Last);
 
@@ -236,6 +248,11 @@ namespace Tests
                     Assert.True(logged("RecordingPaused->Recording"));
                     c.NextQuestion();
                     Assert.True(logged("Stopped->SnapIn"));
+                    // Another snap-in takes the place of the one shown.
+                    var next = new BravaTro.Common.SnapIn.TextSnapIn("Tovább");
+                    host.EnqueueAction(DisplayActionEnum.SnapIn, next);
+                    Assert.True(logged("SnapIn->SnapIn"));
+                    Assert.Same(next, ((Panel)typeof(InterviewHost).GetField("pSnapIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host)).Controls.Cast<Control>().Single());
                     Assert.True(File.Exists(Path.Combine(Work, "a999.wmv")));
                 }
                 finally

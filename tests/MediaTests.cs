@@ -70,10 +70,13 @@ public class MediaTests
             Clip(dir, "a002.wmv", 2500), Clip(dir, "Outro1.wmv", 3000) };
         var output = Path.Combine(dir, "Video.wmv");
         var progress = new List<int>();
-        using (var job = EncoderHelper.StartEncodeAsync(files, output, progress.Add))
+        bool finished = false;
+        // The job reports 100 percent before its Encode returns: the wait lasts until the end.
+        using (var job = EncoderHelper.StartEncodeAsync(files, output, p => { progress.Add(p); if (p == 100) Thread.Sleep(600); }))
         {
+            job.Finished += (s, e) => finished = true;
             job.WaitForFinished();
-            job.encodingThread.Join();
+            Assert.True(finished);
             Assert.Null(job.ErrorMessage);
         }
         Assert.Equal(2000 + 2500 + (10000 - 3000) + 2500 + 3000, Ms(output));

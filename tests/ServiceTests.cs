@@ -153,19 +153,23 @@ namespace Tests
         [Fact]
         public void FileNotTheRegisteredOneIsOfferedForDeletion()
         {
-            long code = Create();
-            service.SetInterviewFinished(code, "jelszo", EncryptionHelper.GetShaHash(new byte[] { 1 }));
-            Sta.Run(() =>
+            // Kept (No) or deleted (Yes), nothing was uploaded: the upload is not a success.
+            foreach (DialogResult answer in new[] { DialogResult.No, DialogResult.Yes })
             {
-                using (var dialogs = new Dialogs { Answer = f => DialogResult.Yes })
+                long code = Create();
+                service.SetInterviewFinished(code, "jelszo", EncryptionHelper.GetShaHash(new byte[] { 1 }));
+                Sta.Run(() =>
                 {
-                    dialogs.Fill = f => dialogs.Texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
-                    Upload(code, new byte[] { 2 }, false);
-                    Assert.Contains(dialogs.Texts, t => t != null && t.Contains("megsérült"));
-                }
-            });
-            Assert.False(File.Exists(Path.Combine(Work, Constants.EncryptedFile)));
-            Assert.False(File.Exists(Path.Combine(Work, Constants.InterviewCodeFile)));
+                    using (var dialogs = new Dialogs { Answer = f => answer })
+                    {
+                        dialogs.Fill = f => dialogs.Texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+                        Assert.False(Upload(code, new byte[] { 2 }, false).IsSuccess);
+                        Assert.Contains(dialogs.Texts, t => t != null && t.Contains("megsérült"));
+                    }
+                });
+                Assert.Equal(answer == DialogResult.No, File.Exists(Path.Combine(Work, Constants.EncryptedFile)));
+                Assert.Equal(answer == DialogResult.No, File.Exists(Path.Combine(Work, Constants.InterviewCodeFile)));
+            }
         }
     }
 }

@@ -146,6 +146,27 @@ namespace Tests
         });
 
         [Fact]
+        public void AnimationStartedAgainEndsOnceOnItsTarget() => Sta.Run(() =>
+        {
+            using (var form = new Form { Width = 400, Height = 300 })
+            {
+                var cover = new Panel { Bounds = new Rectangle(100, 100, 0, 0) };
+                form.Controls.Add(cover);
+                form.Show();
+                var animation = new Animation { Control = cover, TargetLocation = AnimationLocation.Fill, StepCount = 10, Interval = 25 };
+                int finished = 0;
+                animation.Finished += (s, e) => finished++;
+                animation.Start();
+                Sta.WaitFor(() => false, 100);
+                animation.Start();
+                Assert.True(Sta.WaitFor(() => finished > 0));
+                Sta.WaitFor(() => false, 500);
+                Assert.Equal(1, finished);
+                Assert.Equal(new Rectangle(0, 0, form.Width, form.Height), cover.Bounds);
+            }
+        });
+
+        [Fact]
         public void NotificationAnswersYesOnTheUiThreadAndNoFromAWorker() => Sta.Run(() =>
         {
             using (var dialogs = new Dialogs { Answer = f => DialogResult.Yes })

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using BravaTro.Common;
@@ -39,6 +40,8 @@ namespace Tests
             File.WriteAllText(Path.Combine(Work, "q101.wmv"), "STANDIN-MEDIA 2000\n");
             byte[] key = EncryptionHelper.GenerateKey();
             File.WriteAllBytes(Path.Combine(Work, Constants.InterviewKeyFile), key);
+            // A clip that fails to download leaves the later downloads free to run.
+            Assert.Throws<WebException>(() => Downloader.Download(Settings.Default.MediaStoreUrl + "/nincs.wmv"));
             Sta.Run(() =>
             {
                 using (var dialogs = new Dialogs())
@@ -61,6 +64,19 @@ namespace Tests
         }
 
         [Fact]
+        public void EncoderStartedAgainAfterItsRunDoesNothing()
+        {
+            Prepare("a101.wmv");
+            var encoder = new InterviewEncoder();
+            MethodInfo start = typeof(InterviewEncoder).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance);
+            object[] arguments = { 1L, EncryptionHelper.GenerateKey() };
+            start.Invoke(encoder, arguments);
+            Assert.True(Sta.WaitFor(() => encoder.IsFinished, 60000));
+            start.Invoke(encoder, arguments);
+            Assert.True(encoder.IsFinished && encoder.IsEncodingSuccessfull);
+        }
+
+        [Fact]
         public void SuspendKeepsTheFilesAndAbortRemovesThem()
         {
             foreach (string item in new[] { "mExit_Click", "mAbort_Click" })
@@ -75,6 +91,14 @@ namespace Tests
                         typeof(InterviewUploader).GetMethod(item, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(uploader, new object[] { null, EventArgs.Empty });
                         Upload.ProcessFiles(uploader);
                         Assert.False(uploader.IsSuccess);
+                        if (item == "mAbort_Click")
+                        {
+                            // The next upload's tray menu can suspend or abort it again.
+                            uploader.InitUpload();
+                            uploader.WaitForFinished();
+                            var icon = (NotifyIcon)typeof(InterviewUploader).GetField("icon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(uploader);
+                            Assert.True(icon.ContextMenuStrip.Enabled);
+                        }
                     }
                 });
                 Assert.Equal(item == "mExit_Click", File.Exists(Path.Combine(Work, Constants.EncryptedFile)));

@@ -57,6 +57,9 @@ namespace BravaTro.RemoteClient
             // Snapshot of the starting bounds; every tick interpolates from here, not from the
             // current bounds.
             initialBounds = new Rectangle(Control.Bounds.Location, Control.Bounds.Size);
+            // An animation still running is stopped: only the new timer ticks.
+            if (timer != null)
+                timer.Dispose();
             timer = new Timer();
             timer.Interval = Interval;
             timer.Tick += new EventHandler(timer_Tick);

@@ -28,10 +28,12 @@ namespace BravaTro.Common
         {
             databaseDrive = databaseDrive.Replace("\\", "").Replace(":", "");
             var file = Path.Combine(databaseDir, "Space.txt");
-            var disk = new System.Management.ManagementObject("win32_logicaldisk.deviceid=\"" + databaseDrive + ":\"");
-            disk.Get();
-            var free = (UInt64)disk["FreeSpace"];
-            File.WriteAllText(file, free.ToString(),Encoding.UTF8);
+            using (var disk = new System.Management.ManagementObject("win32_logicaldisk.deviceid=\"" + databaseDrive + ":\""))
+            {
+                disk.Get();
+                var free = (UInt64)disk["FreeSpace"];
+                File.WriteAllText(file, free.ToString(),Encoding.UTF8);
+            }
         }
 
         public static UInt64 GetAvailableSpace(string databaseDir)

@@ -61,9 +61,10 @@ namespace BravaTro.Common
 
         public void WaitForFinished()
         {
-            // Polls rather than blocking on the thread; it returns only because StartEncodeAsync
-            // sets Progress to 100 in its finally block, even when encoding fails.
-            while (this.Progress < 100)
+            // Polls rather than blocking on the thread; it returns once the encoding thread has
+            // ended, so ErrorMessage is set and Finished raised, even when encoding fails. The job
+            // may report 100 percent while it is still encoding.
+            while (encodingThread.IsAlive)
             {
                 Thread.Sleep(250);
             }
@@ -105,7 +106,7 @@ namespace BravaTro.Common
             }
             finally
             {
-                // Set in finally so waiters are released on success, failure and cancellation
+                // Set in finally so the progress ends at 100 on success, failure and cancellation
                 // alike.
                 Progress = 100;
                 if (Finished != null)

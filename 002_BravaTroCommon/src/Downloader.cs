@@ -122,6 +122,7 @@ namespace BravaTro.Common
         public static String Download(String url)
         {
             String downloadFileName = Path.Combine(Settings.Default.WorkingDirectory, Path.GetFileName(url));
+            bool isClaimed = false;
 
             lock (syncRoot)
             {
@@ -134,16 +135,23 @@ namespace BravaTro.Common
                 else if (!File.Exists(downloadFileName) && downloadFile != url)
                 {
                     staticDownloadFile = url;
+                    isClaimed = true;
                 }
             }
 
-            if (staticDownloadFile != null)
+            if (isClaimed)
             {
-                staticWebClient.DownloadFile(url, downloadFileName);
-
-                lock (syncRoot)
+                try
                 {
-                    staticDownloadFile = null;
+                    staticWebClient.DownloadFile(url, downloadFileName);
+                }
+                finally
+                {
+                    // A failed download clears the marker too, so later downloads can run.
+                    lock (syncRoot)
+                    {
+                        staticDownloadFile = null;
+                    }
                 }
             }
             else

@@ -121,7 +121,10 @@ using System.Windows.Forms;
       var job = new LiveJob();
       var device = EncoderDevices.FindDevices(EncoderDeviceType.Audio).FirstOrDefault(d => d.Name == audioDeviceName);
       if (device == null)
+      {
+        job.Dispose();
         throw new UserException("Nem találom a következő audio eszközt: '" + audioDeviceName + "'");
+      }
 
       var source = job.AddDeviceSource(null, device);
 
@@ -149,7 +152,10 @@ using System.Windows.Forms;
       var job = new LiveJob();
       var device = EncoderDevices.FindDevices(EncoderDeviceType.Video).FirstOrDefault(d => d.Name == videoDeviceName);
       if (device == null)
+      {
+        job.Dispose();
         throw new UserException("Nem találom a következő video seszközt: '" + videoDeviceName + "'");
+      }
 
       var source = job.AddDeviceSource(device, null);
 

@@ -55,27 +55,29 @@ namespace BravaTro.Common
           System.Threading.Thread.Sleep(1000);
         }
       }
-      var destFile = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
-
-      var cryptoStream = new CryptoStream(destFile,
-                                           CreateRijndael(key).CreateEncryptor(),
-                                           CryptoStreamMode.Write);
-
-      int count = 0;
-      long position = 0;
-      long sourceLength = new FileInfo(inputFile).Length;
-      while ((count = srcFile.Read(buffer, 0, buffer.Length)) != 0)
+      using (srcFile)
+      using (var destFile = new FileStream(outputFile, FileMode.Create, FileAccess.Write))
       {
-        cryptoStream.Write(buffer, 0, count);
-        position += count;
-        if (progressEvent != null)
+        var cryptoStream = new CryptoStream(destFile,
+                                             CreateRijndael(key).CreateEncryptor(),
+                                             CryptoStreamMode.Write);
+
+        int count = 0;
+        long position = 0;
+        long sourceLength = new FileInfo(inputFile).Length;
+        while ((count = srcFile.Read(buffer, 0, buffer.Length)) != 0)
         {
-          progressEvent((int)((position * 100) / sourceLength));
+          cryptoStream.Write(buffer, 0, count);
+          position += count;
+          if (progressEvent != null)
+          {
+            progressEvent((int)((position * 100) / sourceLength));
+          }
         }
+        cryptoStream.Close();
+        srcFile.Close();
+        destFile.Close();
       }
-      cryptoStream.Close();
-      srcFile.Close();
-      destFile.Close();
     }
 
     /// <summary>Decrypt a file</summary>
@@ -86,29 +88,30 @@ namespace BravaTro.Common
     {
       byte[] buffer = new byte[1024 * 1024]; // 1Mb
 
-      FileStream srcFile = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
-      FileStream destFile = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
-
-      var cryptoStream = new CryptoStream(destFile,
-                                          CreateRijndael(key).CreateDecryptor(),
-                                          CryptoStreamMode.Write
-                                           );
-
-      int count = 0;
-      long position = 0;
-      long sourceLength = new FileInfo(inputFile).Length;
-      while ((count = srcFile.Read(buffer, 0, buffer.Length)) != 0)
+      using (FileStream srcFile = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
+      using (FileStream destFile = new FileStream(outputFile, FileMode.Create, FileAccess.Write))
       {
-        cryptoStream.Write(buffer, 0, count);
-        position += count;
-        if (progressEvent != null)
+        var cryptoStream = new CryptoStream(destFile,
+                                            CreateRijndael(key).CreateDecryptor(),
+                                            CryptoStreamMode.Write
+                                             );
+
+        int count = 0;
+        long position = 0;
+        long sourceLength = new FileInfo(inputFile).Length;
+        while ((count = srcFile.Read(buffer, 0, buffer.Length)) != 0)
         {
-          progressEvent((int)((position * 100) / sourceLength));
+          cryptoStream.Write(buffer, 0, count);
+          position += count;
+          if (progressEvent != null)
+          {
+            progressEvent((int)((position * 100) / sourceLength));
+          }
         }
+        cryptoStream.Close();
+        srcFile.Close();
+        destFile.Close();
       }
-      cryptoStream.Close();
-      srcFile.Close();
-      destFile.Close();
     }
 
     /// <summary>Generate SHA512 hash over a file
@@ -119,7 +122,7 @@ namespace BravaTro.Common
     {
       using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
       {
-        return SHA512.Create().ComputeHash(fileStream);
+          return SHA512.Create().ComputeHash(fileStream);
       }
     }
 
@@ -154,7 +157,7 @@ namespace BravaTro.Common
     {
       using (var ms = new MemoryStream(buffer, false))
       {
-        return SHA512.Create().ComputeHash(ms);
+          return SHA512.Create().ComputeHash(ms);
       }
     }
 

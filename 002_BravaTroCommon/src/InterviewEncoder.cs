@@ -46,12 +46,11 @@ namespace BravaTro.Common
         {
             lock (syncRoot)
             {
-                isFinished = false;
-                // Start does nothing while the thread is running. A Thread cannot be restarted, so
-                // Start succeeds only once per instance.
-                if ((encoderThread.ThreadState & ThreadState.Unstarted) == ThreadState.Unstarted
-                    || (encoderThread.ThreadState & ThreadState.Stopped) == ThreadState.Stopped)
+                // Start does nothing once the thread has been started, running or ended. A Thread
+                // cannot be restarted, so Start succeeds only once per instance.
+                if ((encoderThread.ThreadState & ThreadState.Unstarted) == ThreadState.Unstarted)
                 {
+                    isFinished = false;
                     encoderThread.Start(new EncodingInfo() { InterviewCode = interviewCode, EncryptionKey = encryptionKey });
                 }
             }
@@ -145,8 +144,13 @@ namespace BravaTro.Common
 
                 StateMessage = "Kész";
                 Progress = 100;
-                isFinished = true;
-                IsEncodingSuccessfull = true;
+                // Success is set first, under the lock that IsFinished reads, so a caller that
+                // sees the encoder finished also sees the result.
+                lock (syncRoot)
+                {
+                    IsEncodingSuccessfull = true;
+                    isFinished = true;
+                }
             }
             catch (Exception e)
             {

@@ -113,6 +113,8 @@ namespace BravaTro.Common
             pFullScreenSnapIn.SendToBack();
             pBlackDisplay.BringToFront();
 
+            Application.AddMessageFilter(myFilter);
+
             //Enque an init action so that DisplayMainLoop
             //will advance at State to Stopped              
             EnqueueAction(DisplayActionEnum.Initialise);
@@ -189,7 +191,9 @@ namespace BravaTro.Common
                         // gets handled. All other actions, including MediaEnded, wait until
                         // playback resumes. With no Resume queued, this keeps cycling every 100
                         // ms.
-                        if(State == DisplayState.PlayingPaused && actions.Peek().Action != DisplayActionEnum.Resume)
+                        DisplayActionEnum head;
+                        lock (actions) { head = actions.Peek().Action; }
+                        if(State == DisplayState.PlayingPaused && head != DisplayActionEnum.Resume)
                         {
                             StatusMonitor.Rotate();
                             StatusMonitor.WriteLine("Rotating actions");
@@ -292,7 +296,11 @@ namespace BravaTro.Common
                                         if (State == DisplayState.Stopped)
                                             State = ShowSnapIn(action.SnapIn);
                                         else if (State == DisplayState.SnapIn)
+                                        {
+                                            // The shown snap-in is deactivated and removed first.
+                                            StopSnapIn();
                                             State = ShowSnapIn(action.SnapIn);
+                                        }
                                         else
                                             InvalidTransition(action.Action);
                                         break;
@@ -758,6 +766,11 @@ namespace BravaTro.Common
                 {
                     return DisplayState.PlayingPaused;
                 }
+                // The clip may end before the pause takes effect.
+                if (player.playState == WMPLib.WMPPlayState.wmppsStopped)
+                {
+                    return DisplayState.Stopped;
+                }
                 if (player.playState == WMPLib.WMPPlayState.wmppsPlaying)
                 {
                     return DisplayState.Playing;
@@ -819,6 +832,12 @@ namespace BravaTro.Common
         /// </summary>
         private void Blink()
         {
+            // The timer runs on the UI thread, where its ticks change the panel's colour.
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(Blink));
+                return;
+            }
             if (timer.Enabled) return;
             blinkCounter = 40;
             timer.Enabled = true;

@@ -82,6 +82,7 @@ namespace BravaTro.Common
         {
             mAbort.Enabled = true;
             mExit.Enabled = true;
+            icon.ContextMenuStrip.Enabled = true;
 
             this.abort = false;
             this.exit = false;
@@ -369,8 +370,7 @@ namespace BravaTro.Common
                         }
             }
 
-            // DeleteInterview may have removed the file, and the No answer keeps it, so this check
-            // stops the code from opening a file that is gone.
+            // This check stops the code from opening a file that is gone.
             if (!File.Exists(encryptedFile))
             {
                 return;
@@ -509,7 +509,8 @@ namespace BravaTro.Common
 
         /// <summary>
         /// Deletes the encrypted and code files only if the user agrees. The default button is No,
-        /// so an accidental Enter keeps the interview.
+        /// so an accidental Enter keeps the interview. Either way the upload stops: a kept
+        /// interview is tried again on the next start, a deleted one is over.
         /// </summary>
         private void DeleteInterview(string message, string file, string codeFile, long interviewCode)
         {
@@ -536,6 +537,7 @@ namespace BravaTro.Common
                     ErrorReport.WriteError("A fájlok törlése sikertelen", ex);
                 }
             }
+            throw new AbortException(File.Exists(file));
         }
 
 

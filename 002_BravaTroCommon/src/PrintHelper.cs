@@ -42,7 +42,8 @@ namespace BravaTro.Common
 
             prDoc.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
-                Image printContentImage = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("BravaTro.Common.Images.DvdCover.bmp"));
+                Stream coverStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("BravaTro.Common.Images.DvdCover.bmp");
+                Image printContentImage = Image.FromStream(coverStream);
 
                 e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bicubic;
                 // Millimetre units. The image is 116 mm square, placed 4 mm from the left edge and
@@ -64,6 +65,11 @@ namespace BravaTro.Common
                 ptf.Y -= s.Height / 2.0f;
 
                 e.Graphics.DrawString(name, f, b, ptf);
+
+                b.Dispose();
+                f.Dispose();
+                printContentImage.Dispose();
+                coverStream.Dispose();
             };
 
             // The printer is chosen by name; an unknown name is reported by PrintDocument when

@@ -310,7 +310,8 @@ namespace BravaTro.Common {
           current = new Group(parentStep, condition, name);
           foreach (XmlNode child in node.ChildNodes)
           {
-            if (child is XmlComment) continue;
+            // Button children are the container's own buttons, read below.
+            if (child is XmlComment || child.Name == "Button") continue;
             Step childItem = ProcessNode(child, current, variables);
             current.Steps.Add(childItem);
           }
@@ -330,7 +331,7 @@ namespace BravaTro.Common {
             variables[variable] = value.ToString();
             foreach (XmlNode child in node.ChildNodes)
             {
-              if (child is XmlComment) continue;
+              if (child is XmlComment || child.Name == "Button") continue;
               Step childItem = ProcessNode(child, current, variables);
               current.Steps.Add(childItem);
             }
@@ -465,14 +466,18 @@ namespace BravaTro.Common {
             // Every named step must appear in the saved states, or the indexer throws and the
             // resume is abandoned.
             step.State = resumeInfo.StepStates[step.Name];
+          }
+
+          Scenario.Controller.SetFields(resumeInfo.ControllerFields);
+
+          // Delete recorded files; the step after the resume point is looked for once the states
+          // and the controller's values are back, as its conditions read them.
+          foreach (Step step in steps)
+          {
             if (step is ResumePoint && step.Name == resumeInfo.ResumePoint)
             {
               Scenario.ActiveStep = Scenario.GetNextStep(step);
             }
-          }
-          // Delete recorded files
-          foreach (Step step in steps)
-          {
             Record record = step as Record;
             // Recordings under parents that had already started are deleted, so they are recorded
             // again.
@@ -484,8 +489,6 @@ namespace BravaTro.Common {
               }
             }
           }
-
-          Scenario.Controller.SetFields(resumeInfo.ControllerFields);
 
           if (activeStep != null)
           {

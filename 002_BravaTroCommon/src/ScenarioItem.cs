@@ -75,6 +75,8 @@ namespace BravaTro.Common
                         string[] p = condition.Split(new string[] { "==" }, StringSplitOptions.None);
                         this.condition = controllerType.GetProperty(p[0]);
                         operandValue = p[1];
+                        if (this.condition == null)
+                            throw new NotImplementedException(string.Format("The property '{0}' is not implemented in '{1}')", p[0], controllerType.Name));
                     }
                     else
                         if (condition.Contains("!="))
@@ -84,6 +86,8 @@ namespace BravaTro.Common
                             this.condition = controllerType.GetProperty(p[0]);
                             operandValue = p[1];
                             negateCondition = !negateCondition;
+                            if (this.condition == null)
+                                throw new NotImplementedException(string.Format("The property '{0}' is not implemented in '{1}')", p[0], controllerType.Name));
                         }
                         else
                         {

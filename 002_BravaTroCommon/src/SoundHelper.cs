@@ -25,13 +25,20 @@ namespace BravaTro.Common
         /// </summary>
         public SoundHelper(Stream stream)
         {
-            m_soundBytes = new byte[stream.Length];
-            stream.Read(m_soundBytes, 0, (int)stream.Length);
+            m_soundBytes = new BinaryReader(stream).ReadBytes((int)stream.Length);
+            m_soundHandle = GCHandle.Alloc(m_soundBytes, GCHandleType.Pinned);
+        }
+
+        ~SoundHelper()
+        {
+            if (m_soundHandle.IsAllocated)
+                m_soundHandle.Free();
         }
 
         /// <summary>
         /// Playback is asynchronous, so Play returns at once. With SND_MEMORY the buffer must stay
-        /// alive while the sound plays; here it does, because it is a field of this instance.
+        /// alive and in place while the sound plays; here it does, because it is pinned for the
+        /// life of this instance.
         /// </summary>
         public void Play()
         {
@@ -83,6 +90,7 @@ namespace BravaTro.Common
         #region Private Data Members
 
         byte[] m_soundBytes;
+        GCHandle m_soundHandle;
         string m_fileName;
         #endregion
     }

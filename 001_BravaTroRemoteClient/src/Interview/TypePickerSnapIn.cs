@@ -265,7 +265,8 @@ namespace BravaTro.RemoteClient.Interview
                         lPromotionType.Visible = true; 
                         isActivationCode = true;
                         bValidateCode.Hide();
-                        bNext.Show();
+                        if (cbContract.Checked)
+                            bNext.Show();
                         break;
                     case CodeType.Invalid:
 
