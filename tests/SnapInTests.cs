@@ -190,9 +190,6 @@ namespace Tests
                 password = "titok";
                 Code(picker, "100000000004");
                 Assert.Equal("Fizetett interjú", Text(picker, "lPromotionType"));
-                // Next shows only once the contract is accepted.
-                Assert.False(Visible(picker, "bNext"));
-                Click(picker, "cbContract");
                 Click(picker, "bNext");
                 Assert.IsType<TextSnapIn>(host.Shown);
                 Assert.True(c.IsPaid && c.IsRegistered);

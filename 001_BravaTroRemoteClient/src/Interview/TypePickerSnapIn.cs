@@ -265,8 +265,7 @@ namespace BravaTro.RemoteClient.Interview
                         lPromotionType.Visible = true; 
                         isActivationCode = true;
                         bValidateCode.Hide();
-                        if (cbContract.Checked)
-                            bNext.Show();
+                        bNext.Show();
                         break;
                     case CodeType.Invalid:
 
