@@ -12,7 +12,6 @@ namespace BravaTro.Common
   using Microsoft.Expression.Encoder.Devices;
   using Microsoft.Expression.Encoder.Live;
 
-  // In BravaTro.Common (not .Encoder, where EncodingState is): Scenario names it without a using.
   /// <summary>
   /// Records the answers with the configured camera and microphone. It is a borderless top-most
   /// window over the interview's black display that shows the camera's preview while an answer is
