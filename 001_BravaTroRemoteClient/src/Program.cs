@@ -56,7 +56,7 @@ namespace BravaTro.RemoteClient
 
 						  // Started with /upload, the launcher only finishes the pending interview
 						  // and then exits instead of opening the recording window.
-						  if (args.Length > 0 && args[0].ToLower() == "/upload")
+						  if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchUpload)
 						  {
 							  ApplicationHelper.Exit();
 							  return;
@@ -77,7 +77,7 @@ namespace BravaTro.RemoteClient
 
 						// Passing /setup clears IsConfigured, the same as a missing or changed
 						// device would.
-						if (args.Length > 0 && args[0].ToLower() == "/setup")
+						if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchSetup)
 						{
 							isSilent = true;
 						}

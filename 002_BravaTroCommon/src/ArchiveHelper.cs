@@ -11,12 +11,12 @@ namespace BravaTro.Common
         // files
         public static void SetStatus(string directory, Status status)
         {
-            File.WriteAllText(Path.Combine(directory, "Status.txt"), status.ToString(),Encoding.UTF8);
+            File.WriteAllText(Path.Combine(directory, Constants.StatusFile), status.ToString(),Encoding.UTF8);
         }
 
         public static Status GetStatus(string directory)
         {
-            var statusFile = Path.Combine(directory, "Status.txt");
+            var statusFile = Path.Combine(directory, Constants.StatusFile);
             if (!File.Exists(statusFile)) return Status.Undefined;
             var value = File.ReadAllText(statusFile, Encoding.UTF8);
             return (Status)Enum.Parse(typeof(Status), value);
@@ -27,7 +27,7 @@ namespace BravaTro.Common
         public static void SetAvailableSpace(string databaseDir, string databaseDrive)
         {
             databaseDrive = databaseDrive.Replace("\\", "").Replace(":", "");
-            var file = Path.Combine(databaseDir, "Space.txt");
+            var file = Path.Combine(databaseDir, Constants.SpaceFile);
             using (var disk = new System.Management.ManagementObject("win32_logicaldisk.deviceid=\"" + databaseDrive + ":\""))
             {
                 disk.Get();
@@ -38,7 +38,7 @@ namespace BravaTro.Common
 
         public static UInt64 GetAvailableSpace(string databaseDir)
         {
-            var file = Path.Combine(databaseDir, "Space.txt");
+            var file = Path.Combine(databaseDir, Constants.SpaceFile);
             if (!File.Exists(file))
                 return 0;
             return UInt64.Parse(File.ReadAllText(file, Encoding.UTF8));
@@ -46,14 +46,14 @@ namespace BravaTro.Common
 
         public static DateTime GetLastServerActivity(string databaseDir)
         {
-            var file = Path.Combine(databaseDir, "Space.txt");
+            var file = Path.Combine(databaseDir, Constants.SpaceFile);
             return new FileInfo(file).LastWriteTime;
         }
 
 
         public static void SetUser(string directory, User user)
         {
-            var file = Path.Combine(directory, "User.xml");
+            var file = Path.Combine(directory, Constants.UserFile);
             var serializer = new XmlSerializer(typeof(User));
             using (var stream = new FileStream(file, FileMode.Create))
             {
@@ -63,7 +63,7 @@ namespace BravaTro.Common
 
         public static User GetUser(string directory)
         {
-            var file = Path.Combine(directory, "User.xml");
+            var file = Path.Combine(directory, Constants.UserFile);
             if (!File.Exists(file))
             {
                 return null;
@@ -95,7 +95,7 @@ namespace BravaTro.Common
 
         public static void SetFileList(string directory, List<string> files)
         {
-            var file = Path.Combine(directory, "FileList.xml");
+            var file = Path.Combine(directory, Constants.ListFile);
             var serializer = new XmlSerializer(typeof(List<string>));
             using (var stream = new FileStream(file, FileMode.Create))
             {
@@ -105,7 +105,7 @@ namespace BravaTro.Common
 
         public static List<string> GetFileList(string directory)
         {
-            var file = Path.Combine(directory, "FileList.xml");
+            var file = Path.Combine(directory, Constants.ListFile);
             if (!File.Exists(file))
             {
                 return null;

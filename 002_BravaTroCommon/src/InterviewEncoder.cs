@@ -82,8 +82,8 @@ namespace BravaTro.Common
                 Int64 interviewCode = ((EncodingInfo)encodingInfo).InterviewCode;
 
                 String workingDirectory = Settings.Default.WorkingDirectory;
-                String encodedVideoFileName = Path.Combine(workingDirectory, "Video.wmv");
-                String encodedEncryptedVideoFileName = Path.Combine(workingDirectory, "Video.enc");       
+                String encodedVideoFileName = Path.Combine(workingDirectory, Constants.VideoFile);
+                String encodedEncryptedVideoFileName = Path.Combine(workingDirectory, Constants.EncryptedFile);       
 
                 #region Preparing files, creating list
 

@@ -29,7 +29,7 @@ namespace BravaTro.Common
         private Queue<DisplayAction> pauseActions = new Queue<DisplayAction>();
         private Queue<DisplayAction> actions = new Queue<DisplayAction>();
 
-        private string scenarioFile = "DefaultScenario.xml";
+        private string scenarioFile = Constants.DefaultScenarioFile;
                 
         public EncodingState EncodingState
         {

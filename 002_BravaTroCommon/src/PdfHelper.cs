@@ -66,7 +66,7 @@ namespace BravaTro.Common
             page1.AddImageResource(imgdict.PDFImageName, imgdict, content1.objectNum);
 
             PageImages pimgs = new PageImages();
-            content1.SetStream(pimgs.ShowImage("I1", 0, 0, 595, 842));
+            content1.SetStream(pimgs.ShowImage("I1", 0, 0, size.Width, size.Height));
 
             TextAndTables tt = new TextAndTables(size);
             // The key must have at least four parts split by "--", as produced by GetKeyString.

@@ -21,7 +21,7 @@ namespace BravaTro.Common {
       Scenario.GetStepStates(resumeInfo.StepStates);
 
       // Each save overwrites the previous Resume.xml, so only the latest point is kept.
-      ResumeInfo.Save(Path.Combine(Settings.Default.WorkingDirectory, "Resume.xml"), resumeInfo);
+      ResumeInfo.Save(Path.Combine(Settings.Default.WorkingDirectory, Constants.ResumeFile), resumeInfo);
       Scenario.ExecuteNextStep();
     }
   }

@@ -26,7 +26,7 @@ namespace BravaTro.Common {
     /// </summary>
     public static Scenario CreateScenario(string name, IControlForm control, IDisplayForm display)
     {
-      string resumeFile = Path.Combine(Settings.Default.WorkingDirectory, "Resume.xml");
+      string resumeFile = Path.Combine(Settings.Default.WorkingDirectory, Constants.ResumeFile);
       try
       {
         if (File.Exists(resumeFile))

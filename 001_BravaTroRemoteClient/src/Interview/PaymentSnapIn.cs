@@ -158,11 +158,11 @@ namespace BravaTro.RemoteClient.Interview
                     {
                         case InterviewType.Prepare:
                         case InterviewType.Normal:
-                            Controller.Questions = "";
+                            Controller.Questions = Constants.NormalQuestions;
                             break;
                         case InterviewType.Interview:
                         case InterviewType.Free:
-                            Controller.Questions = "0";
+                            Controller.Questions = Constants.FreeQuestions;
                             break;
                         default:
                             throw new NotSupportedException("Unsupported InterviewType" + linkedInterviewHeader.InterviewType);

@@ -134,7 +134,7 @@ namespace BravaTro.RemoteClient.Interview
             if (Controller.Price == 0)
                 Controller.IsInvoiceRequired = false;
             if (rbFree.Checked)
-                Controller.Questions = "0";
+                Controller.Questions = Constants.FreeQuestions;
 
             Controller.Next();
         }
