@@ -37,8 +37,8 @@ public class MediaTests
             EncoderHelper.Refresh();
             Assert.Equal(new[] { "Mic A", "Mic B" }, EncoderHelper.GetAudioDevices());
             Assert.Equal(new[] { "Standin Camera" }, EncoderHelper.GetVideoDevices());
-            Assert.Throws<UserException>(() => EncoderHelper.PrepereMicroTest("Standin Microphone"));
-            using (var mic = EncoderHelper.PrepereMicroTest("Mic B"))
+            Assert.Throws<UserException>(() => EncoderHelper.PrepareMicroTest("Standin Microphone"));
+            using (var mic = EncoderHelper.PrepareMicroTest("Mic B"))
             {
                 mic.Start();
                 Thread.Sleep(300);

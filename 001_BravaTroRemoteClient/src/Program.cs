@@ -87,16 +87,16 @@ namespace BravaTro.RemoteClient
 							Settings.Default.IsConfigured = false;
 						}
 
-                string[] vDevices = EncoderHelper.GetVideoDevices();
+                string[] videoDevices = EncoderHelper.GetVideoDevices();
                 // The saved camera must still be plugged in. No devices, an empty saved name, or a
                 // name no longer listed all force reconfiguration.
-                if (vDevices.Length == 0 || String.IsNullOrEmpty(Settings.Default.VideoDevice) || !ArrayHelper.Contains(vDevices, Settings.Default.VideoDevice))
+                if (videoDevices.Length == 0 || String.IsNullOrEmpty(Settings.Default.VideoDevice) || !ArrayHelper.Contains(videoDevices, Settings.Default.VideoDevice))
                     Settings.Default.IsConfigured = false;
 
-                string[] aDevices = EncoderHelper.GetAudioDevices();
+                string[] audioDevices = EncoderHelper.GetAudioDevices();
                 // Same rule for the microphone. Either check alone is enough to clear
                 // IsConfigured.
-                if (aDevices.Length == 0 || String.IsNullOrEmpty(Settings.Default.AudioDevice) || !ArrayHelper.Contains(aDevices, Settings.Default.AudioDevice))
+                if (audioDevices.Length == 0 || String.IsNullOrEmpty(Settings.Default.AudioDevice) || !ArrayHelper.Contains(audioDevices, Settings.Default.AudioDevice))
                     Settings.Default.IsConfigured = false;
 
                 SplashForm.Hide();

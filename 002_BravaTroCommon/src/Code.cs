@@ -127,21 +127,21 @@ namespace BravaTro.Common {
         if (Action.Name == "SetText")
         {
           string text = XmlHelper.GetAttribute(node, "text", null);
-          string clientIndexText = XmlHelper.GetAttribute(node, "indexText", null);
+          string indexText = XmlHelper.GetAttribute(node, "indexText", null);
           int index = XmlHelper.GetAttributeInt(node, "index", 0);
           if (index > 0)
           {
             text = ResourceHelper.Questions[index];
             if (questionsProperty != null)
             {
-              // clientIndexText is a 1-based position within the expanded list. With questions
+              // indexText is a 1-based position within the expanded list. With questions
               // "1-3,7" and index 7 the list has four entries and the result is "4/4". An index
               // not in the list gives "0/4".
               List<string> questionIndices = ScenarioItem.ExpandInterval(questionsProperty.GetValue(Scenario.Controller, null) as string);
-              clientIndexText = (questionIndices.IndexOf(index.ToString()) + 1) + "/" + questionIndices.Count;
+              indexText = (questionIndices.IndexOf(index.ToString()) + 1) + "/" + questionIndices.Count;
             }
           }
-          (action as MethodInfo).Invoke(Scenario.Controller, new object[] { text, clientIndexText });
+          (action as MethodInfo).Invoke(Scenario.Controller, new object[] { text, indexText });
         }
         else
         {

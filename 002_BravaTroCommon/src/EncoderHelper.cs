@@ -115,7 +115,7 @@ using System.Windows.Forms;
       }
     }
 
-    public static LiveJobProxy PrepereMicroTest(string audioDeviceName)
+    public static LiveJobProxy PrepareMicroTest(string audioDeviceName)
     {
       Init();
       var job = new LiveJob();

@@ -115,7 +115,7 @@ namespace BravaTro.Common
                 StateMessage = "Videó szerkesztése";
                 // Encoding fills 0–50 % of Progress and encryption 50–100 %; with percentCompleted
                 // 40, encoding shows 20 and encryption shows 70.
-                using (AsyncJobProxy encoding = EncoderHelper.StartEncodeAsync(inputFiles, encodedVideoFileName, new ProgressEvent(wmEncoder_ProgressChanged)))
+                using (AsyncJobProxy encoding = EncoderHelper.StartEncodeAsync(inputFiles, encodedVideoFileName, new ProgressEvent(encoding_ProgressChanged)))
                 {
                     encoding.WaitForFinished();
                     if (!String.IsNullOrEmpty(encoding.ErrorMessage))
@@ -175,13 +175,13 @@ namespace BravaTro.Common
         private void DeleteSourceVideoFiles(bool deleteCodeFiles)
         {
             String[] tempVideos = Directory.GetFiles(Settings.Default.WorkingDirectory, "*.wmv");
-            String[] sourceCodes = Directory.GetFiles(Settings.Default.WorkingDirectory, "*.tmp");
-            String[] targetCodes = Directory.GetFiles(Settings.Default.WorkingDirectory, "*.txt");
+            String[] codeFiles = Directory.GetFiles(Settings.Default.WorkingDirectory, "*.tmp");
+            String[] textFiles = Directory.GetFiles(Settings.Default.WorkingDirectory, "*.txt");
 
             String[] filesNeedingDelete = tempVideos;
             if (deleteCodeFiles)
             {
-                filesNeedingDelete = tempVideos.Concat(sourceCodes).Concat(targetCodes).ToArray();
+                filesNeedingDelete = tempVideos.Concat(codeFiles).Concat(textFiles).ToArray();
             }
 
             foreach (String file in filesNeedingDelete)
@@ -197,7 +197,7 @@ namespace BravaTro.Common
             }
         }
 
-        private void wmEncoder_ProgressChanged(int percentCompleted)
+        private void encoding_ProgressChanged(int percentCompleted)
         {
             Progress = percentCompleted * 50 / 100 + 0;
         }

@@ -85,7 +85,7 @@ namespace BravaTro.Common
             this.scenarioFile = scenarioFile;
         }
 
-        private void InterviewForm_Load(object sender, EventArgs e)
+        private void InterviewHost_Load(object sender, EventArgs e)
         {
             Text = "";
             IndexText = "";
@@ -99,13 +99,13 @@ namespace BravaTro.Common
             pFullScreenSnapIn.Dock = DockStyle.Fill;
 
             //Create capture form
-            Rectangle ScreenRectangle = pBlackDisplay.RectangleToScreen(pBlackDisplay.Bounds);
+            Rectangle screenRectangle = pBlackDisplay.RectangleToScreen(pBlackDisplay.Bounds);
             // Centres a 640x480 capture window on the black display. For example, a 1024x768 area
             // at 0,0 gives left (1024-640)/2 = 192 and top (768-480)/2 = 144.
             captureForm = CaptureForm.CreateCaptureForm(
                 new Rectangle(
-                    ScreenRectangle.Left + (ScreenRectangle.Width - 640) / 2, 
-                    ScreenRectangle.Top + (ScreenRectangle.Height - 480)/2, 
+                    screenRectangle.Left + (screenRectangle.Width - 640) / 2, 
+                    screenRectangle.Top + (screenRectangle.Height - 480)/2, 
                     640, 
                     480));
 
@@ -113,7 +113,7 @@ namespace BravaTro.Common
             pFullScreenSnapIn.SendToBack();
             pBlackDisplay.BringToFront();
 
-            Application.AddMessageFilter(myFilter);
+            Application.AddMessageFilter(messageFilter);
 
             //Enque an init action so that DisplayMainLoop
             //will advance at State to Stopped              
@@ -396,10 +396,10 @@ namespace BravaTro.Common
                     Thread.Sleep(50);
                     StatusMonitor.WriteLine("Display form:" + Handle.ToString());
                     // The filter logs only the messages dispatched during this one pump.
-                    myFilter.Enabled = true;                    
+                    messageFilter.Enabled = true;                    
                     StatusMonitor.WriteLine("Do events");
                     Application.DoEvents();
-                    myFilter.Enabled = false;
+                    messageFilter.Enabled = false;
                 }
             }
         }
@@ -489,7 +489,7 @@ namespace BravaTro.Common
             }
         }
 
-        MessageFilter myFilter = new MessageFilter();
+        MessageFilter messageFilter = new MessageFilter();
 
         /// <summary>
         /// These delegates let Invoke run a transition on the UI thread and hand the new state back
@@ -1177,7 +1177,7 @@ namespace BravaTro.Common
             this.Margin = new System.Windows.Forms.Padding(4);
             this.Name = "InterviewHost";
             this.Size = new System.Drawing.Size(1333, 738);
-            this.Load += new System.EventHandler(this.InterviewForm_Load);
+            this.Load += new System.EventHandler(this.InterviewHost_Load);
             this.pCenterBottom.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.pRightBottom.ResumeLayout(false);

@@ -181,7 +181,7 @@ namespace BravaTro.Common
                     try
                     {
                         //Ha szinkronizációs igénnyel lép be a felhasználó, meglévő fájlokat kell ellenőrzni.
-                        bool decode = false;
+                        bool encoded = false;
                         bool finishNeeded = false;
                         // A key file next to a code file means encoding has not finished. The key
                         // file is deleted only after EncodeInterview returns without throwing, so
@@ -193,7 +193,7 @@ namespace BravaTro.Common
                             byte[] key = File.ReadAllBytes(keyFile);
                             EncodeInterview(interviewCode, key);
                             File.Delete(keyFile);
-                            decode = true;
+                            encoded = true;
                         }
 
                         // The password file is deleted only after SetInterviewFinished succeeds,
@@ -209,7 +209,7 @@ namespace BravaTro.Common
                             File.Delete(passwordFile);
                             finishNeeded = true;
                         }
-                        else if (decode)
+                        else if (encoded)
                         { //Ilyennek LENNIE KELL! hiszen kézzel is lehet titkosítani.
                             throw new AbortException(false, "Nem találom az interjú regisztrációjához szükséges fájlokat");
                         }

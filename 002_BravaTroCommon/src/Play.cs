@@ -110,21 +110,21 @@ namespace BravaTro.Common {
         Scenario.ControlForm.SetButtons(Buttons);
         return;
       }
-      int cnt = 0;
+      int waitCount = 0;
       // Waits for the downloader for up to about 20 seconds (400 × 50 ms), then stops the
       // application.
       while (!File.Exists(fileName))
       {
         Thread.Sleep(50);
-        cnt++;
-        if(cnt>400)   {
-          string filen ="";
+        waitCount++;
+        if(waitCount>400)   {
+          string shortName ="";
           try
             {
-              filen = Path.GetFileName(fileName);
+              shortName = Path.GetFileName(fileName);
             }
           catch{}
-          ErrorReport.WriteError("A lejátszandó fájl ("+filen+") nem található.");
+          ErrorReport.WriteError("A lejátszandó fájl ("+shortName+") nem található.");
           MessageBox.Show("Az alkalmazás leáll. Kérjük lépjen kapcsolatba velünk a hiba elhárítása érdekében!");
           ApplicationHelper.Exit();
           return;

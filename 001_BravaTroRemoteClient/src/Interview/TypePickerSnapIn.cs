@@ -13,7 +13,7 @@ namespace BravaTro.RemoteClient.Interview
         bool isActivationCode = false;
         InterviewHeader activationHeader = null;
         string activationPassword = "";
-        int invalidCode = 0;
+        int invalidCodeCount = 0;
 
         public TypePickerSnapIn()
         {
@@ -26,7 +26,7 @@ namespace BravaTro.RemoteClient.Interview
             PriceSetting_Changed(null, null);
         }
 
-        #region IGalderenSnapIn Members
+        #region SnapInBase Members
 
         public override void Activate()
         {
@@ -269,14 +269,14 @@ namespace BravaTro.RemoteClient.Interview
                         break;
                     case CodeType.Invalid:
 
-                        invalidCode++;
+                        invalidCodeCount++;
                         bValidateCode.Hide();
                         lInvalidPromotionCode.Show();     
 
                         // After the fourth invalid attempt the code box is cleared and hidden.
                         // Clearing it raises TextChanged, which restores the selection panel. The
                         // counter is never reset.
-                        if (invalidCode == 4)
+                        if (invalidCodeCount == 4)
                         {
                             MessageBox.Show("Túl sok hibás próbálkozás. A kedvezménykód letiltva");
 

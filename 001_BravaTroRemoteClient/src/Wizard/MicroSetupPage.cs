@@ -50,7 +50,7 @@ namespace BravaTro.RemoteClient.Wizard
             {
                 if (File.Exists(EncoderHelper.TempFile))
                     File.Delete(EncoderHelper.TempFile);
-                job = EncoderHelper.PrepereMicroTest(Settings.Default.AudioDevice);
+                job = EncoderHelper.PrepareMicroTest(Settings.Default.AudioDevice);
                 job.Start();
                 bTest.Text = "Leállítás";
                 lStatus.Text = "Felvétel folyamatban... Mondjon néhány szót, majd kattintson a Leállítás gombra!";

@@ -464,7 +464,7 @@ namespace BravaTro.Client
             this.Controls.Add(this.layout2button);
             this.Name = "InterviewControl";
             this.Size = new System.Drawing.Size(1016, 741);
-            this.Load += new System.EventHandler(this.ControlForm_Load);
+            this.Load += new System.EventHandler(this.InterviewControl_Load);
             this.layout2button.ResumeLayout(false);
             this.layout6button.ResumeLayout(false);
             this.layout4button.ResumeLayout(false);

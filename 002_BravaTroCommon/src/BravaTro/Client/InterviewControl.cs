@@ -279,7 +279,7 @@ namespace BravaTro.Client
         /// <summary>
         /// Replaces the designer positions so that all layouts overlap.
         /// </summary>
-        private void ControlForm_Load(object sender, EventArgs e)
+        private void InterviewControl_Load(object sender, EventArgs e)
         {
             this.layout0button.Dock = System.Windows.Forms.DockStyle.Fill;
 
