@@ -139,9 +139,8 @@ namespace BravaTro.RemoteClient
 
         void ConfigurationWizard_FinishClicked(object sender, EventArgs e)
         {
-            Settings s = Settings.Default;
-            s.IsConfigured = true;
-            s.Save();
+            Settings.Default.IsConfigured = true;
+            Settings.Default.Save();
             if (Closed != null) Closed(this, EventArgs.Empty);
         }
 

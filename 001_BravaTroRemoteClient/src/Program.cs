@@ -54,13 +54,13 @@ namespace BravaTro.RemoteClient
                         return;
                     }
 
-						  // Started with /upload, the launcher only finishes the pending interview
-						  // and then exits instead of opening the recording window.
-						  if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchUpload)
-						  {
-							  ApplicationHelper.Exit();
-							  return;
-						  }
+                    // Started with /upload, the launcher only finishes the pending interview
+                    // and then exits instead of opening the recording window.
+                    if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchUpload)
+                    {
+                        ApplicationHelper.Exit();
+                        return;
+                    }
                 }
                 else
                     ApplicationHelper.UnRegisterStartup();
@@ -73,19 +73,12 @@ namespace BravaTro.RemoteClient
                 if (!NetworkHelper.CheckVersion())
                     throw new UserException("Megjelent az Emléktrezor alkalmazás újabb verziója. Kérem telepítse a frissebb verziót!\r\n\r\nÚj verzió telepítéséhez általábna elég, ha élő internetkapcsolat mellett újraindítja a programot és az előugró frissítésről szóló kérdésre igennel válaszol.");
 
-						bool isSilent = false;
-
-						// Passing /setup clears IsConfigured, the same as a missing or changed
-						// device would.
-						if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchSetup)
-						{
-							isSilent = true;
-						}
-
-						if (isSilent)
-						{
-							Settings.Default.IsConfigured = false;
-						}
+                // Passing /setup clears IsConfigured, the same as a missing or changed
+                // device would.
+                if (args.Length > 0 && args[0].ToLower() == Constants.StartupSwitchSetup)
+                {
+                    Settings.Default.IsConfigured = false;
+                }
 
                 string[] videoDevices = EncoderHelper.GetVideoDevices();
                 // The saved camera must still be plugged in. No devices, an empty saved name, or a
@@ -100,8 +93,7 @@ namespace BravaTro.RemoteClient
                     Settings.Default.IsConfigured = false;
 
                 SplashForm.Hide();
-                var f = new MainForm();
-                Application.Run(f);
+                Application.Run(new MainForm());
                 return;
             }
             catch (UserException e)

@@ -35,7 +35,7 @@ using System.Windows.Forms;
       audioDevices = new string[] { };
       videoDevices = new string[] { };
 
-      using (var lj = new LiveJob())
+      using (new LiveJob())
       {
         audioDevices = EncoderDevices.FindDevices(EncoderDeviceType.Audio).Select(d => d.Name).ToArray();
 

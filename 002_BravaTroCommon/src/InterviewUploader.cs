@@ -120,7 +120,6 @@ namespace BravaTro.Common
         //Ezzel jelezhető a GUI felé, hogy a start felugró ablak miatt egy újabb indításnál nem kell elindítani a service-t, csak a tálcán jelezni, hogy dolgozik.
         public bool IsUploadAvailable()
         {
-            string keyFile = Path.Combine(Settings.Default.WorkingDirectory, Constants.InterviewKeyFile);
             if (File.Exists(Path.Combine(Settings.Default.WorkingDirectory, Constants.InterviewCodeFile)))
             {
                 return true;

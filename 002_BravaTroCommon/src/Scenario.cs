@@ -274,7 +274,7 @@ namespace BravaTro.Common {
           string image = XmlHelper.GetAttribute(node, "image", null);
           string alternativeText = XmlHelper.GetChildNode(node, "AlternativeText", null);
           current = new Play(parentStep, condition, name, isBlocking, showButtons, file, alternativeText, image);
-          (current as Play).Scenario.Downloader.Enqueue(current as Play);
+          current.Scenario.Downloader.Enqueue(current as Play);
           break;
         case "Record":
           XmlHelper.CheckAttributeExists(node, "file");

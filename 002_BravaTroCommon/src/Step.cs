@@ -103,7 +103,7 @@ namespace BravaTro.Common
             {
                 Code code = step as Code;
                 if (code != null && code.Action != null && code.Action.Name == "SetText")
-                    return ((Code)step).GetText();
+                    return code.GetText();
             }
 
             return "";

@@ -42,7 +42,7 @@ namespace BravaTro.Client
 
         public void SetButtons(List<ControlButton> controlButtons)
         {
-            if (this.InvokeRequired == true)
+            if (this.InvokeRequired)
             {
                 // Marshals the call to the UI thread and blocks until it has finished.
                 this.Invoke((MethodInvoker)delegate { this.SetButtons(controlButtons); });
@@ -76,7 +76,7 @@ namespace BravaTro.Client
 
         public void SetButtons(List<ImageButton> imageButtons)
         {
-            if (this.InvokeRequired == true)
+            if (this.InvokeRequired)
             {
                 // Marshals the call to the UI thread and blocks until it has finished.
                 this.Invoke((MethodInvoker)delegate { this.SetButtons(imageButtons); });
@@ -120,7 +120,7 @@ namespace BravaTro.Client
                 ControlButton controlButton = button.Tag as ControlButton;
                 // Buttons without a ControlButton tag are always shown. Conditions are
                 // re-evaluated on every refresh.
-                if ((controlButton == null) || (controlButton.EvaluateCondition() == true))
+                if ((controlButton == null) || controlButton.EvaluateCondition())
                     actualButtons.Add(button);
             }
 
@@ -255,7 +255,7 @@ namespace BravaTro.Client
             {
                 // Checked first, so even a click that is later rejected starts a new one-second
                 // window.
-                if (this.DoubleClickProtection() == true)
+                if (this.DoubleClickProtection())
                     return;
 
                 ImageButton button = sender as ImageButton;
