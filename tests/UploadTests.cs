@@ -79,7 +79,7 @@ namespace Tests
         [Fact]
         public void SuspendKeepsTheFilesAndAbortRemovesThem()
         {
-            foreach (string item in new[] { "mExit_Click", "mAbort_Click" })
+            foreach (string item in new[] { "mSuspend_Click", "mAbort_Click" })
             {
                 Prepare();
                 File.WriteAllBytes(Path.Combine(Work, Constants.EncryptedFile), new byte[] { 1, 2, 3 });
@@ -101,8 +101,8 @@ namespace Tests
                         }
                     }
                 });
-                Assert.Equal(item == "mExit_Click", File.Exists(Path.Combine(Work, Constants.EncryptedFile)));
-                Assert.Equal(item == "mExit_Click", File.Exists(Path.Combine(Work, Constants.InterviewCodeFile)));
+                Assert.Equal(item == "mSuspend_Click", File.Exists(Path.Combine(Work, Constants.EncryptedFile)));
+                Assert.Equal(item == "mSuspend_Click", File.Exists(Path.Combine(Work, Constants.InterviewCodeFile)));
             }
         }
     }

@@ -39,7 +39,7 @@ namespace BravaTro.Common
       byte[] buffer = new byte[1024 * 1024]; // 1Mb
 
       FileStream srcFile = null;
-      int maxRetry = 0;
+      int retries = 0;
 
       while (srcFile == null)
       {
@@ -49,8 +49,8 @@ namespace BravaTro.Common
         }
         catch (IOException ioe)
         {
-          maxRetry++;
-          if (maxRetry >= 10)
+          retries++;
+          if (retries >= 10)
             throw new Exception("10 próbálkozás után sem fértem hozzá a fájlhoz. " + ioe);
           System.Threading.Thread.Sleep(1000);
         }

@@ -15,11 +15,11 @@ namespace BravaTro.Common
     public class InterviewUploader
     {
         private ToolStripMenuItem mAbort;
-        private ToolStripMenuItem mExit;
+        private ToolStripMenuItem mSuspend;
         private ToolStripMenuItem mStatus;
 
         private bool abort = false;
-        private bool exit = false;
+        private bool suspend = false;
 
         private object syncRoot = new object();
         private bool isWorking = false;
@@ -64,10 +64,10 @@ namespace BravaTro.Common
         private void InitialiseComponent()
         {
             mAbort = new ToolStripMenuItem("Feltöltés végleges megszakítása", null, mAbort_Click);
-            mExit = new ToolStripMenuItem("Feltöltés felfüggesztése", null, mExit_Click);
+            mSuspend = new ToolStripMenuItem("Feltöltés felfüggesztése", null, mSuspend_Click);
             mStatus = new ToolStripMenuItem() { Enabled = false };
 
-            icon.ContextMenuStrip = new ContextMenuStrip() { Items = { mStatus, new ToolStripSeparator(), mExit, mAbort } };
+            icon.ContextMenuStrip = new ContextMenuStrip() { Items = { mStatus, new ToolStripSeparator(), mSuspend, mAbort } };
             icon.Icon = ResourceHelper.Icons["BravaTro.ico"];
             icon.Visible = false;
 
@@ -81,11 +81,11 @@ namespace BravaTro.Common
         private void Reset()
         {
             mAbort.Enabled = true;
-            mExit.Enabled = true;
+            mSuspend.Enabled = true;
             icon.ContextMenuStrip.Enabled = true;
 
             this.abort = false;
-            this.exit = false;
+            this.suspend = false;
             this.IsSuccess = false;
         }
 
@@ -103,13 +103,13 @@ namespace BravaTro.Common
             }
         }
 
-        void mExit_Click(Object sender, EventArgs args)
+        void mSuspend_Click(Object sender, EventArgs args)
         {
             icon.ContextMenuStrip.Enabled = false;
 
             if (DialogResult.Yes == NotificationForm.ShowDialog("Fel akarja függeszteni az interjú feltöltését? A feltöltés az alkalmazás újraindításakor, vagy a következő belépéskor automatikusan folytatódni fog.", true))
             {
-                exit = true;
+                suspend = true;
             }
             else
             {
@@ -294,7 +294,7 @@ namespace BravaTro.Common
                 StateMessage = string.Format("{0}\r\n{1}%", encoder.StateMessage, encoder.Progress);
                 Thread.Sleep(200);
 
-                if (exit || abort)
+                if (suspend || abort)
                 {
                     encoder.Abort();
                 }
@@ -302,11 +302,11 @@ namespace BravaTro.Common
 
             if (!encoder.IsEncodingSuccessfull)
             {
-                // A stopped encode throws AbortException(exit): a suspend keeps the files so work
+                // A stopped encode throws AbortException(suspend): a suspend keeps the files so work
                 // resumes later, and an abort clears them.
-                if (exit || abort)
+                if (suspend || abort)
                 {
-                    throw new AbortException(exit);
+                    throw new AbortException(suspend);
                 }
                 else
                 {
@@ -417,9 +417,9 @@ namespace BravaTro.Common
                         {
                             try
                             {
-                                if (abort || exit)
+                                if (abort || suspend)
                                 {
-                                    throw new AbortException(exit);
+                                    throw new AbortException(suspend);
                                 }
                                 // The same full buffer is sent every time, and readItems tells how
                                 // many of its bytes are valid on the last, shorter read.

@@ -116,7 +116,7 @@ namespace BravaTro.RemoteClient.Interview
 
         private void bPhoneNext_Click(object sender, EventArgs e)
         {
-            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, BravaTro.Common.Service.PaymentType.Phone))
+            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, PaymentType.Phone))
             {
                 Controller.Next();
             }
@@ -171,7 +171,7 @@ namespace BravaTro.RemoteClient.Interview
                 }
             }
 
-            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, BravaTro.Common.Service.PaymentType.BankTransfer))
+            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, PaymentType.BankTransfer))
                 Controller.Next();
             else
             {
@@ -194,7 +194,7 @@ namespace BravaTro.RemoteClient.Interview
 
         private void bCardNext_Click(object sender, EventArgs e)
         {
-            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, BravaTro.Common.Service.PaymentType.ByCard))
+            if (Service.ConfirmPayment(Controller.InterviewCode, Controller.User.PasswordHash, PaymentType.ByCard))
                 Controller.Next();
             else
             {
