@@ -73,7 +73,7 @@ namespace Tests
             start.Invoke(encoder, arguments);
             Assert.True(Sta.WaitFor(() => encoder.IsFinished, 60000));
             start.Invoke(encoder, arguments);
-            Assert.True(encoder.IsFinished && encoder.IsEncodingSuccessfull);
+            Assert.True(encoder.IsFinished && encoder.IsEncodingSuccessful);
         }
 
         [Fact]

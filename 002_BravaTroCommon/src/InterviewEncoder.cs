@@ -20,7 +20,7 @@ namespace BravaTro.Common
             set { lock (syncRoot) { stateMessage = value; } }
         }
 
-        public bool IsEncodingSuccessfull { get; private set; }
+        public bool IsEncodingSuccessful { get; private set; }
 
         private int progress;
         public int Progress { 
@@ -77,7 +77,7 @@ namespace BravaTro.Common
         {
             try
             {
-                IsEncodingSuccessfull = false;
+                IsEncodingSuccessful = false;
                 Byte[] encryptionKey = ((EncodingInfo)encodingInfo).EncryptionKey;
                 Int64 interviewCode = ((EncodingInfo)encodingInfo).InterviewCode;
 
@@ -97,7 +97,7 @@ namespace BravaTro.Common
 
                     StateMessage = "Kész";
                     Progress = 100;
-                    IsEncodingSuccessfull = false;
+                    IsEncodingSuccessful = false;
                     isFinished = true;
 
                     DeleteSourceVideoFiles(true);
@@ -148,7 +148,7 @@ namespace BravaTro.Common
                 // sees the encoder finished also sees the result.
                 lock (syncRoot)
                 {
-                    IsEncodingSuccessfull = true;
+                    IsEncodingSuccessful = true;
                     isFinished = true;
                 }
             }
@@ -163,7 +163,7 @@ namespace BravaTro.Common
 
                 StateMessage = "Kész";
                 Progress = 100;
-                IsEncodingSuccessfull = false;
+                IsEncodingSuccessful = false;
                 isFinished = true;
             }          
         }

@@ -300,7 +300,7 @@ namespace BravaTro.Common
                 }
             }
 
-            if (!encoder.IsEncodingSuccessfull)
+            if (!encoder.IsEncodingSuccessful)
             {
                 // A stopped encode throws AbortException(suspend): a suspend keeps the files so work
                 // resumes later, and an abort clears them.
